@@ -47,7 +47,7 @@ namespace Utilities
         {
             s_clFacade = clFacade;
 
-            string process = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+            string process = AppDomain.CurrentDomain.BaseDirectory;
             s_clsLibraryLEDConfigFilePath = Path.Combine(process, LED_CONFIG_RELATIVE_PATH);
 
             String strAppData = Environment.GetEnvironmentVariable("APPDATA");

@@ -61,7 +61,7 @@ namespace Utilities
         {
             s_clFacade = clFacade;
 
-            String process = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+            String process = AppDomain.CurrentDomain.BaseDirectory;
             s_clsLibraryConfigFilePath = Path.Combine(process, LED_CONFIG_RELATIVE_PATH);
 
             return true;

@@ -59,7 +59,7 @@ namespace Utilities
 
         private void GetQuickBooksProducts(string IntuitKey)
         {
-            RegistryKey sub = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "",RegistryView.Registry64).OpenSubKey(IntuitKey);
+            RegistryKey sub = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).OpenSubKey(IntuitKey);
             if (sub != null)
             {
                 if (sub.SubKeyCount > 0)

@@ -11,7 +11,6 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Shell32;
 using System.Web;
 using Utilities;
 
