@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Win32;
 using Utilities;
 using Xunit;
@@ -8,17 +9,26 @@ namespace Tests.Utilities
 {
     public class QBProductsTests
     {
+        /// <summary>
+        /// The registry key QBProducts walks, taken from its own constant.
+        /// </summary>
+        public static string ProductsKey
+        {
+            get { return (string)typeof(QBProducts).GetField("subkey", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(new QBProducts()); }
+        }
+
         [Fact]
         public void ListsSeededProductsWhoseProgramExists()
         {
             string exe = Path.GetTempFileName();
-            Registry.LocalMachine.DeleteSubKeyTree(@"Software\Intuit\QuickBooks", false);
-            using (RegistryKey pro = Registry.LocalMachine.CreateSubKey(@"Software\Intuit\QuickBooks\34.0\pro"))
+            string root = ProductsKey;
+            Registry.LocalMachine.DeleteSubKeyTree(root, false);
+            using (RegistryKey pro = Registry.LocalMachine.CreateSubKey(root + @"\34.0\pro"))
             {
                 pro.SetValue("Product", "Pro 2024");
                 pro.SetValue("Path", exe);
             }
-            using (RegistryKey gone = Registry.LocalMachine.CreateSubKey(@"Software\Intuit\QuickBooks\33.0\accountant"))
+            using (RegistryKey gone = Registry.LocalMachine.CreateSubKey(root + @"\33.0\accountant"))
             {
                 gone.SetValue("Product", "Accountant 2023");
                 gone.SetValue("Path", exe + ".missing");
@@ -34,7 +44,7 @@ namespace Tests.Utilities
             }
             finally
             {
-                Registry.LocalMachine.DeleteSubKeyTree(@"Software\Intuit\QuickBooks", false);
+                Registry.LocalMachine.DeleteSubKeyTree(root, false);
                 File.Delete(exe);
             }
         }
