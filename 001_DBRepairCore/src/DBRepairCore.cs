@@ -990,7 +990,7 @@ namespace DBRepairCore
                                 // The backup name adds the current date and time, with '/' and ':'
                                 // replaced, so every backup gets a separate, valid file name. Two
                                 // calls within the same second overwrite each other.
-                                m_tlgFileName = String.Format("{0}\\BackupFile\\{1}_{2}_{3}", fileInfo.Directory, fileInfo.Name, 
+                                m_tlgFileName = String.Format("{0}\\BackupFile\\{1}.TLG_{2}_{3}", fileInfo.Directory, fileInfo.Name, 
                                     DateTime.Now.ToShortDateString().Replace('/', '_'), DateTime.Now.ToLongTimeString().Replace(':', '_'));
                                 File.Copy(OrgTlgFile, m_tlgFileName, true);
                             }

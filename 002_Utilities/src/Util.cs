@@ -372,13 +372,25 @@ namespace Utilities
 
         #region shell
         /// <summary>
+        /// Hands a link, file or folder to the desktop: through its association on Windows, through
+        /// xdg-open elsewhere (Mono's shell execute does not start the opener itself).
+        /// </summary>
+        private static void StartWithDesktopOpener(string target)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", "\"" + target.Replace("\"", "\\\"") + "\"");
+            else
+                Process.Start(target);
+        }
+
+        /// <summary>
         /// Opens the link with the desktop's default program.
         /// </summary>
         public static void OpenURL(string url)
         {
             try
             {
-                Process.Start(url);
+                StartWithDesktopOpener(url);
             }
             catch (Exception ex)
             {
@@ -393,7 +405,7 @@ namespace Utilities
         {
             try
             {
-                Process.Start(path);
+                StartWithDesktopOpener(path);
             }
             catch (Exception ex)
             {

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Collections.Generic;
 using System.Drawing;
-using QBFDT.FileOps;
 using Microsoft.Win32;
 
 namespace DBRepairTool

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Utilities;
 using System.Runtime.InteropServices;
-using DBRepair;
 using System.Text;
 using System.IO;
 using System.ServiceProcess;
@@ -476,6 +475,14 @@ namespace DBRepairTool
         #endregion
 
         #region Native methods
+        /// <summary>
+        /// SHBrowseForFolder flags (BROWSEINFO.ulFlags).
+        /// </summary>
+        private enum BrowseForFolderOptions
+        {
+            BIF_BROWSEFORCOMPUTER = 0x1000
+        }
+
         /// <summary>
         /// Shell folder picker. The returned pointer is a PIDL that the caller owns.
         /// </summary>

@@ -10,6 +10,7 @@ using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using Utilities;
 using System.Web.Script.Serialization;
+using Intuit.AuthWorkFlow.OTPLib;
 
 namespace DBRepairTool
 {

@@ -113,6 +113,8 @@ namespace NetworkRepairCore
         private static int m_ProductVersion;
         public static QBProducts m_QBProducts;
 
+        public enum WinErrCodes { NO_ERROR = 0 }
+
         public enum QBProductVersionsEnum
         {
             Emerald = 21,
@@ -1594,7 +1596,7 @@ namespace NetworkRepairCore
             }
             finally
             {
-                svc.Close();
+                svc.Dispose();
             }
             log.Info("Sevice Name: " + SvcName + " started status=" + startSts);
             return startSts;

@@ -696,7 +696,8 @@ namespace DBRepairTool
         QBUpgradeScreen,
         QBFDUpgradeResultScreen,
         FileDiagFinalResultScreenFixed,
-        ADRRestoreSuccessScreen
+        ADRRestoreSuccessScreen,
+        CloseApp
     }
     public enum UserAction
     {
@@ -858,5 +859,146 @@ namespace DBRepairTool.FDTUploadDataToQuickbase
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
     public delegate void UploadDataToQuickbaseCompletedEventHandler(object sender, UploadDataToQuickbaseCompletedEventArgs e);
+
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class GetIPPingURLCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal GetIPPingURLCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class GetLatestVersionCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal GetLatestVersionCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class GetQBFDLatestVersionCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal GetQBFDLatestVersionCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class LogCCTInfoCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal LogCCTInfoCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class LogDiagnoseRepairSummaryToQuickbaseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal LogDiagnoseRepairSummaryToQuickbaseCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class LogDiagnoseRepairUserInfoSummaryToQuickbaseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal LogDiagnoseRepairUserInfoSummaryToQuickbaseCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class LogFDTInfoToQuickbaseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal LogFDTInfoToQuickbaseCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class LogInstallToolInfoToQuickbaseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal LogInstallToolInfoToQuickbaseCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class LogInstallToolInfoToQuickbaseNewCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal LogInstallToolInfoToQuickbaseNewCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class LogNDTInfoToQuickbaseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal LogNDTInfoToQuickbaseCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class LogQBFileDocInfoInternalToQuickbaseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal LogQBFileDocInfoInternalToQuickbaseCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class LogQBFileDocInfoToQuickbaseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal LogQBFileDocInfoToQuickbaseCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class LogToolLaunchAndFeedbackToQuickbaseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal LogToolLaunchAndFeedbackToQuickbaseCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.81.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class UploadDataToQuickbaseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal UploadDataToQuickbaseCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
 
 }
