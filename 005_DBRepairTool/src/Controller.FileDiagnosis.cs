@@ -24,6 +24,10 @@ namespace DBRepairTool
             // Login(null) follows the upgrade question and reuses the login given before it.
             if (li != null)
                 m_loginInfo = li;
+            bool handled = false;
+            OnLogin(m_loginInfo, ref handled);
+            if (handled)
+                return;
             RaiseScreen(Screen.DiagnoseRepair);
             RunWorker("DiagnoseRepair", DiagnoseRepair);
         }

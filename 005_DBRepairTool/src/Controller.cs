@@ -228,10 +228,48 @@ namespace DBRepairTool
                     m_tracker.AddToSplunkDictionary("CareAgent", "1");
                     break;
                 default:
-                    log.Info("No handling for user action " + action);
+                    bool handled = false;
+                    OnRecoveryAction(action, data, ref handled);
+                    OnUploadAction(action, data, ref handled);
+                    OnESDowngradeAction(action, data, ref handled);
+                    OnUpgradeAction(action, data, ref handled);
+                    OnSupportAction(action, data, ref handled);
+                    if (!handled)
+                        log.Info("No handling for user action " + action);
                     break;
             }
         }
+
+        #region actions of the jobs in the other Controller files
+        /// <summary>
+        /// UseADR: restore from the automatic backup copy (Controller.Recovery.cs).
+        /// </summary>
+        partial void OnRecoveryAction(UserAction action, object data, ref bool handled);
+        /// <summary>
+        /// UploadFile, UploadCustInfo, ResumeUpload, UploadLog (Controller.Upload.cs).
+        /// </summary>
+        partial void OnUploadAction(UserAction action, object data, ref bool handled);
+        /// <summary>
+        /// The DoESDowngrade* actions (Controller.ESDowngrade.cs).
+        /// </summary>
+        partial void OnESDowngradeAction(UserAction action, object data, ref bool handled);
+        /// <summary>
+        /// QBUpgradeAction, OpenUpgradedFile (Controller.Upgrade.cs).
+        /// </summary>
+        partial void OnUpgradeAction(UserAction action, object data, ref bool handled);
+        /// <summary>
+        /// Hot keys, help links, the read-me, feedback (Controller.Support.cs).
+        /// </summary>
+        partial void OnSupportAction(UserAction action, object data, ref bool handled);
+        /// <summary>
+        /// Cancel on the screens of a job that stops its own work (an upload).
+        /// </summary>
+        partial void OnCancel(ref bool handled);
+        /// <summary>
+        /// A login for a job other than the file diagnosis (the enterprise downgrade).
+        /// </summary>
+        partial void OnLogin(LoginInfo li, ref bool handled);
+        #endregion
 
         /// <summary>
         /// Starts work on a company file: checks it, remembers it, reads its version in the
@@ -274,6 +312,10 @@ namespace DBRepairTool
         /// </summary>
         private void Cancel()
         {
+            bool handled = false;
+            OnCancel(ref handled);
+            if (handled)
+                return;
             if (CurrentScreen == Screen.Advanced && m_remoteHostNDT)
             {
                 RaiseScreen(Screen.HostingServer);
