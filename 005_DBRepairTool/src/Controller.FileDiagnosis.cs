@@ -13,6 +13,7 @@ namespace DBRepairTool
     {
         private LoginInfo m_loginInfo;
         private bool m_backupDone = false;
+        private bool m_workingCopyReady = false;
         private Screen m_resultScreen = Screen.FixFailed;
         /// <summary>
         /// Held in a field: the engine calls it back while a diagnosis runs.
@@ -51,7 +52,8 @@ namespace DBRepairTool
                 Backup(file);
                 m_backupDone = true;
             }
-            if (!CopyToWorkingDir(file))
+            // After a refused login the working copy is kept for the next try.
+            if (!m_workingCopyReady && !CopyToWorkingDir(file))
                 return;
             ContinueAfterCopy();
         }
@@ -89,6 +91,7 @@ namespace DBRepairTool
         {
             StatusUpdate("Copying your company file...");
             int ret = m_DBCore.CreateWrDirectory_CopyFile(file);
+            m_workingCopyReady = ret == 1;
             if (ret == 1)
                 return true;
             if (ret == (int)DBRepairCore.DF_GetFileStatus.DF_GFS_NOSPACE)
@@ -142,7 +145,6 @@ namespace DBRepairTool
             if (loginFlag == 0 && !corrupted)
             {
                 // A wrong password on an undamaged file: the form counts the retries.
-                m_DBCore.CleanUpWrokingDir();
                 m_tracker.AddToSplunkDictionary("Login", "Failed");
                 OnUiThread(delegate { RaiseScreen(Screen.LoginWithMessage); });
                 return;
@@ -161,8 +163,14 @@ namespace DBRepairTool
             if (m_cancelled)
                 return;
             ChooseResult(file, ret);
-            m_DBCore.CleanUpWrokingDir();
+            CleanUpWorkingCopy();
             FinishFileDiagnosis();
+        }
+
+        private void CleanUpWorkingCopy()
+        {
+            m_workingCopyReady = false;
+            m_DBCore.CleanUpWrokingDir();
         }
 
         /// <summary>
@@ -246,7 +254,7 @@ namespace DBRepairTool
         private void FileDiagFailed()
         {
             Util.KillDbProc();
-            m_DBCore.CleanUpWrokingDir();
+            CleanUpWorkingCopy();
             m_resultScreen = FailureScreen(CompanyFileFullPath);
             if (string.IsNullOrEmpty(m_tracker.Result))
                 m_tracker.Result = "DiagFailed";

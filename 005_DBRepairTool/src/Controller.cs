@@ -285,7 +285,7 @@ namespace DBRepairTool
                 return;
             }
             if (companyFile != CompanyFileFullPath)
-                m_backupDone = false;
+                m_backupDone = m_workingCopyReady = false;
             CompanyFileFullPath = companyFile;
             LastCheckedCompanyFile = companyFile;
             IsESDowngradeLogin = false;
@@ -327,7 +327,7 @@ namespace DBRepairTool
                 Util.KillDbProc();
                 try
                 {
-                    m_DBCore.CleanUpWrokingDir();
+                    CleanUpWorkingCopy();
                 }
                 catch (Exception ex)
                 {
@@ -349,7 +349,7 @@ namespace DBRepairTool
                 {
                     m_cancelled = true;
                     Util.KillDbProc();
-                    m_DBCore.CleanUpWrokingDir();
+                    CleanUpWorkingCopy();
                 }
                 m_tracker.UpdateTrackingData();
             }

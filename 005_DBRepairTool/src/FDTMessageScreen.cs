@@ -12,7 +12,7 @@ namespace DBRepairTool
     {
         public FDTDiagResult diagResut = FDTDiagResult.Cancel;
 
-        private readonly Label m_message = new Label();
+        private readonly RichTextBox m_message = new RichTextBox();
         private readonly FlowLayoutPanel m_buttons = new FlowLayoutPanel();
 
         public FDTMessageScreen()
@@ -25,6 +25,9 @@ namespace DBRepairTool
             ClientSize = new Size(460, 170);
             m_message.SetBounds(16, 16, 428, 100);
             m_message.Font = new Font("Tahoma", 9F);
+            m_message.ReadOnly = true;
+            m_message.BorderStyle = BorderStyle.None;
+            m_message.BackColor = BackColor;
             m_buttons.SetBounds(16, 124, 428, 36);
             m_buttons.FlowDirection = FlowDirection.RightToLeft;
             Controls.Add(m_message);
@@ -34,7 +37,11 @@ namespace DBRepairTool
         public void Set(string title, string message, FDTDiagResult kind)
         {
             Text = title;
-            m_message.Text = message;
+            // The form's messages are rich text; plain text is shown as it is.
+            if (message != null && message.StartsWith(@"{\rtf"))
+                m_message.Rtf = message;
+            else
+                m_message.Text = message;
             m_buttons.Controls.Clear();
             if (kind == FDTDiagResult.Nop)
             {
