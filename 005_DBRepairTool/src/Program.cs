@@ -205,6 +205,15 @@ namespace DBRepairTool
         private static WebClient webClient;
         private static ILogger log = new QBFDLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
+        /// <summary>
+        /// The page that names the latest version, its installer and the merge stage; the
+        /// QBFDTVersionUrl setting in the program's .config file may point elsewhere.
+        /// </summary>
+        internal static string VersionPageUrl
+        {
+            get { return System.Configuration.ConfigurationManager.AppSettings["QBFDTVersionUrl"] ?? "https://updates.example/QBFDT/QBFDTVersion.html"; }
+        }
+
 
         public static bool IsConnectedToInternet()
         {
@@ -226,7 +235,7 @@ namespace DBRepairTool
                     // Retrieve the websites version
                     log.Info("Installed Version:" + installedVersion);
 
-                    System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)WebRequest.Create("https://updates.example/QBFDT/QBFDTVersion.html");
+                    System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)WebRequest.Create(VersionPageUrl);
                     request.Method = "POST";
                     request.KeepAlive = false;
                     var postData = string.Empty;

@@ -36,7 +36,7 @@ namespace DBRepairTool
             {
                 try
                 {
-                    System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create("https://updates.example/QBFDT/QBFDTVersion.html");
+                    System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(Program.VersionPageUrl);
                     request.Method = "POST";
                     request.KeepAlive = false;
                     string postData = string.Empty;
