@@ -360,11 +360,12 @@ namespace DBRepairTool
         }
 
         /// <summary>
-        /// Whether sending the company file to support is offered in this run.
+        /// Whether sending the company file to support is offered in this run: while the support
+        /// receiver is there.
         /// </summary>
         public bool isUploadAvailable()
         {
-            return false;
+            return Directory.Exists(SupportReceiverFolder);
         }
 
         #region queries of the form
