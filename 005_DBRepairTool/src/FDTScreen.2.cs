@@ -481,6 +481,7 @@ namespace DBRepairTool
                     DiagnosisResult.Text = m_controller.DiagResMissingNames;
                     label49.Visible = false;
                     AddNWResultsIfNeeded();
+                    bottomPanelflowLayoutPanel1.Visible = true;
                     break;
 
                 case Screen.FixFailedWithADR:

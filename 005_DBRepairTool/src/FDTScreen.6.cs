@@ -2497,6 +2497,8 @@ namespace DBRepairTool
             // 
             this.bottomPanelflowLayoutPanel1.Controls.Add(this.helpPictureBox1);
             this.bottomPanelflowLayoutPanel1.Controls.Add(this.needHelpBottompanellinkLabel1);
+            this.bottomPanelflowLayoutPanel1.Controls.Add(this.UploadButton);
+            this.bottomPanelflowLayoutPanel1.Controls.Add(this.ResumeButton);
             this.bottomPanelflowLayoutPanel1.Dock = DockStyle.Fill;
             this.bottomPanelflowLayoutPanel1.Location = new System.Drawing.Point(22, 21);
             this.bottomPanelflowLayoutPanel1.Margin = new Padding(2);

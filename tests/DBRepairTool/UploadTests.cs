@@ -46,6 +46,8 @@ namespace Tests.DBRepairTool
 
         private static void Click(FDTScreen form, string button)
         {
+            Assert.Same(form, Get<Button>(form, button).FindForm());
+            Assert.True(Get<Button>(form, button).Visible);
             typeof(FDTScreen).GetMethod(button + "_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { Get<Button>(form, button), EventArgs.Empty });
         }
 
