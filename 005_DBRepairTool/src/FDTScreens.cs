@@ -377,7 +377,16 @@ namespace DBRepairTool
                 m_screenControlMap.Add(Screen.ProblemFixed, listFilesFixed);
                 //NDTOnlyResult
                 List<Control> listNDTOnlyResult = new List<Control>();
+                listNDTOnlyResult.Add(fileDiagFinalRessultScreenTopPanel);
+                listNDTOnlyResult.Add(bottomPanelflowLayoutPanel1);
                 m_screenControlMap.Add(Screen.NDTOnlyResult, listNDTOnlyResult);
+                //NetworkCheckRepair
+                List<Control> listNetworkCheckRepair = new List<Control>();
+                listNetworkCheckRepair.Add(bottomPanelflowLayoutPanel1);
+                m_screenControlMap.Add(Screen.NetworkCheckRepair, listNetworkCheckRepair);
+                //NDTResultsSuccess
+                List<Control> listNDTResultsSuccess = new List<Control>();
+                m_screenControlMap.Add(Screen.NDTResultsSuccess, listNDTResultsSuccess);
                 //Customer Information
                 List<Control> listCustInfo = new List<Control>();
                 listCustInfo.Add(CustomerInfoPanel);

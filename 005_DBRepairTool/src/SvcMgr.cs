@@ -40,8 +40,10 @@ namespace DBRepairTool
         public static ServiceController GetServiceControlObject(string serviceName)
         {
             // Matches ServiceName exactly and case-sensitively, not the display name; returns null
-            // when no service matches.
-            ServiceController[] Allservices = ServiceController.GetServices(Environment.MachineName);
+            // when no service matches, or when there is no service manager to ask (Mono on Unix).
+            ServiceController[] Allservices;
+            try { Allservices = ServiceController.GetServices(Environment.MachineName); }
+            catch (NotImplementedException) { return null; }
             foreach (ServiceController servicecontrol in Allservices)
             {
                 if (servicecontrol.ServiceName.Equals(serviceName))
