@@ -194,7 +194,10 @@ namespace DBRepairTool
                     break;
                 case UserAction.LocalHostNDT:
                     m_localHostNDT = (bool)data;
-                    // File-only diagnosis shows no network block.
+                    // Network-only diagnosis lists the network problems even after file-only was
+                    // picked first; file-only diagnosis shows no network block.
+                    if (m_localHostNDT)
+                        FileDiagnosis = false;
                     if (FileDiagnosis && !m_bOptionFileAndNetwork && !m_bNDTResultOnly)
                         RunNDT = false;
                     break;

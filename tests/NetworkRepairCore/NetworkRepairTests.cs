@@ -47,7 +47,7 @@ namespace Tests.NetworkRepairCore
 
         private static string DbMgrKey(int major) { return Const(typeof(CFFinder), "QB_DBMGR_REGISTRY_LOCATION") + major; }
 
-        private static string ServiceKey(int major) { return Const(typeof(QBConnectivity), "REGISTRY_PATH_STRING") + major; }
+        internal static string ServiceKey(int major) { return Const(typeof(QBConnectivity), "REGISTRY_PATH_STRING") + major; }
 
         /// <summary>
         /// Seeds an installed "pro" version; hosting mode and the database port of the service
