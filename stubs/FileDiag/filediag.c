@@ -10,8 +10,8 @@
  * is "#FDSTUB" may follow it with key=value lines up to the first blank line, to reach the other
  * branches. Keys: kind (invalid|tlg), offset, user, password, pwdchanged, pwdneeded, assert, dbvalid,
  * padding (codes returned in turn, e.g. 1,2,0), normalrecovery, issues_fixed, issues_unfixed,
- * fixable, dupsfixed, activefixed, publications, flavour, version, release, guid, dbversion,
- * older2010, stepfail.
+ * err6130 (one more issue, fixed only when the caller forces the 6130 fix), fixable, dupsfixed,
+ * activefixed, publications, flavour, version, release, guid, dbversion, older2010, stepfail.
  */
 #define _GNU_SOURCE
 #include <dirent.h>
@@ -361,6 +361,7 @@ uint64_t DiagnoseAndRepairFileProblems(const char *file, int force6130, int forc
     recovered[0] = 0;
     nfixed = hnum(cur, "issues_fixed", 0);
     nunfixed = hnum(cur, "issues_unfixed", 0);
+    say("FileDiag stand-in: repair force6130=%d forceUR=%d", force6130, forceUR);
     if (st != VALIDE_QBW_FILE)
         r = DF_GFS_INVALID_FILE | INVALID_DB;
     else if (stepUpgrade && hnum(cur, "stepfail", 0))
@@ -368,6 +369,8 @@ uint64_t DiagnoseAndRepairFileProblems(const char *file, int force6130, int forc
     else if (hnum(cur, "pwdneeded", 0) || !strcmp(cur, refused))
         r = DF_GFS_PWD_NEEDED, why = "a valid user name and password are needed";
     else {
+        if (hnum(cur, "err6130", 0))
+            force6130 ? nfixed++ : nunfixed++;
         r = nfixed || nunfixed ? DB_ISSUE_FOUND | (nfixed ? DB_ISSUE_FIXED : 0) : DB_ISSUE_NONE;
         if (forceUR)
             r |= UNLOAD_RELOAD_SUCESS;
