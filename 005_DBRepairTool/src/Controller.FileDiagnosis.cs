@@ -255,14 +255,14 @@ namespace DBRepairTool
 
         /// <summary>
         /// Shows the result screen the diagnosis chose (on the UI thread), with the time of the
-        /// automatic backup copy on the screens that offer it.
+        /// automatic backup copy on the screens that offer it (in the culture the form parses it in).
         /// </summary>
         public void DoShowDiagnosisScreen()
         {
             Screen screen = m_bNDTResultOnly ? Screen.NDTOnlyResult : m_resultScreen;
             RaiseScreen(screen);
             if (screen == Screen.FixFailedWithADR || screen == Screen.FixFailedWithADRAndUpload)
-                RaiseStatus(UpdateState.ADRFound, m_adr.ADRCopyCreationTime.ToString("MM/dd/yyyy h:mm tt", System.Globalization.CultureInfo.InvariantCulture));
+                RaiseStatus(UpdateState.ADRFound, m_adr.ADRCopyCreationTime.ToString("MM/dd/yyyy h:mm tt"));
             System.Windows.Forms.Application.UseWaitCursor = false;
         }
     }
