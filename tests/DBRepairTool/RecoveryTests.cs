@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DBRepairTool;
+using Microsoft.Win32;
+using Tests.Utilities;
+using Utilities;
+using Xunit;
+using static Tests.DBRepairTool.FDTScreenTests;
+using Screen = DBRepairTool.Screen;
+
+namespace Tests.DBRepairTool
+{
+    /// <summary>
+    /// The restore from the automatic backup copy and the advanced repair options, from the form's
+    /// controls through the controller to the engine stand-in.
+    /// </summary>
+    public class RecoveryTests : IDisposable
+    {
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "recovery-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_cwd = Directory.GetCurrentDirectory();
+        private readonly CultureInfo m_culture = Thread.CurrentThread.CurrentCulture;
+        private readonly string m_exe;
+        private readonly string m_file;
+
+        public RecoveryTests()
+        {
+            Directory.CreateDirectory(m_dir);
+            m_exe = Path.Combine(m_dir, "program.exe");
+            File.WriteAllText(m_exe, "");
+            m_file = Path.Combine(m_dir, "Company.qbw");
+            Registry.LocalMachine.DeleteSubKeyTree(QBProductsTests.ProductsKey, false);
+            using (RegistryKey pro = Registry.LocalMachine.CreateSubKey(QBProductsTests.ProductsKey + @"\34.0\pro"))
+            {
+                pro.SetValue("Product", "Pro 2024");
+                pro.SetValue("Path", m_exe);
+            }
+        }
+
+        public void Dispose()
+        {
+            CultureInfo.DefaultThreadCurrentCulture = null;
+            Thread.CurrentThread.CurrentCulture = m_culture;
+            Registry.LocalMachine.DeleteSubKeyTree(QBProductsTests.ProductsKey, false);
+            Directory.SetCurrentDirectory(m_cwd);
+            Directory.Delete(m_dir, true);
+        }
+
+        /// <summary>
+        /// The automatic backup copy beside the company file, in the folder AutoDataRecovery names.
+        /// </summary>
+        private string WriteBackupCopy(string content)
+        {
+            string folder = ((string)typeof(AutoDataRecovery).GetField("ADR_FOLDER", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).TrimStart('\\');
+            Directory.CreateDirectory(Path.Combine(m_dir, folder));
+            string copy = Path.Combine(m_dir, folder, "Company.qbw.adr");
+            File.WriteAllText(copy, content);
+            return copy;
+        }
+
+        private static void WaitFor(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>
+        /// A file-only diagnosis of m_file as the user starts it, up to its result screen.
+        /// </summary>
+        private void Diagnose(FDTScreen form, Controller controller)
+        {
+            Get<RadioButton>(form, "FileDiagnosisOnly").Checked = true;
+            controller.FileSelected(m_file);
+            Application.DoEvents();
+            Assert.Equal(Screen.Login, controller.CurrentScreen);
+            Get<TextBox>(form, "UserNameText").Text = "Admin";
+            Get<Button>(form, "DiagnoseButton").PerformClick();
+            WaitFor(() => controller.CurrentScreen != Screen.Login && controller.CurrentScreen != Screen.DiagnoseRepair);
+        }
+
+        [Fact]
+        public void FailedRepairOffersTheBackupCopyAndRestoresIt()
+        {
+            // The form reads the copy's time in the user's culture, here one with other AM/PM designators.
+            CultureInfo.DefaultThreadCurrentCulture = Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            File.WriteAllText(m_file, "#FDSTUB\nissues_unfixed=1\n\ncompany data");
+            string copy = WriteBackupCopy("#FDSTUB\nversion=34\n\nbackup data");
+            DateTime written = new DateTime(2021, 3, 7, 16, 5, 0, DateTimeKind.Utc);
+            File.SetLastWriteTimeUtc(copy, written);
+            DateTime shown = written + TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
+            using (FDTScreen form = ShowScreen())
+            {
+                Controller controller = Get<Controller>(form, "m_controller");
+                Diagnose(form, controller);
+                Assert.Equal(Screen.FixFailedWithADR, controller.CurrentScreen);
+                Assert.Equal(string.Format("Last backed up on {0} at {1}", shown.ToString("MM/dd/yyyy"), shown.ToString("h:mm tt")),
+                    Get<Label>(form, "adrCreationTimelabel").Text);
+
+                string backups = Path.Combine(m_dir, "BackupFile");
+                int kept = Directory.GetFiles(backups).Length;
+                Button restore = Get<Button>(form, "resultScrenActionButton");
+                Assert.Equal("Restore my file", restore.Text);
+                restore.PerformClick();
+                WaitFor(() => controller.CurrentScreen == Screen.ADRRestoreSuccessScreen);
+
+                Assert.Equal("backup data", File.ReadAllText(m_file).Split('\n').Last());
+                string[] now = Directory.GetFiles(backups);
+                Assert.Equal(kept + 1, now.Length);
+                Assert.All(now, f => Assert.EndsWith("company data", File.ReadAllText(f)));
+                Assert.Equal(m_exe, controller.GetQBWExe());
+                Assert.True(restore.Visible);
+            }
+        }
+
+        [Fact]
+        public void BackupOfAVersionNotInstalledIsNotRestored()
+        {
+            File.WriteAllText(m_file, "#FDSTUB\nissues_unfixed=1\n\ncompany data");
+            WriteBackupCopy("#FDSTUB\nversion=33\n\nbackup data");
+            using (FDTScreen form = ShowScreen())
+            {
+                Controller controller = Get<Controller>(form, "m_controller");
+                Diagnose(form, controller);
+                Assert.Equal(Screen.FixFailedWithADR, controller.CurrentScreen);
+
+                List<string> boxes = new List<string>();
+                StatusMessageChangeEventArgs status = null;
+                controller.StatusMessageChangeEvent += (o, e) => status = e;
+                // The form shows the failure in a modal message box; the timer closes it.
+                using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    closer.Tick += delegate
+                    {
+                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                        {
+                            boxes.Add(box.Text);
+                            box.Close();
+                        }
+                    };
+                    closer.Start();
+                    Get<Button>(form, "resultScrenActionButton").PerformClick();
+                    WaitFor(() => status != null);
+                }
+
+                Assert.Equal(UpdateState.Recovery, status.State);
+                Assert.Contains("not installed", status.Message);
+                Assert.NotEmpty(boxes);
+                Assert.Equal(Screen.FixFailedWithADR, controller.CurrentScreen);
+                Assert.EndsWith("company data", File.ReadAllText(m_file));
+            }
+        }
+
+        [Fact]
+        public void ForcedFix6130RepairsWhatTheDiagnosisLeftUnfixed()
+        {
+            File.WriteAllText(m_file, "#FDSTUB\nerr6130=1\n\ncompany data");
+            using (FDTScreen form = ShowScreen())
+            {
+                Controller controller = Get<Controller>(form, "m_controller");
+                Get<CheckBox>(form, "Fix6130CheckBox").Checked = true;
+                bool fix6130, fixDataSync, showBtn, fastSearchWA, deepSearchWA, doProAct0;
+                string version;
+                controller.GetAdvancedFixFlags(out fix6130, out fixDataSync, out showBtn, out fastSearchWA, out deepSearchWA, out doProAct0, out version);
+                Assert.True(fix6130);
+
+                Diagnose(form, controller);
+                Assert.Equal(Screen.FileDiagFinalResultScreenFixed, controller.CurrentScreen);
+                Assert.Equal(1, controller.m_DBCore.GetNumIssueFixedCount());
+            }
+        }
+    }
+}
