@@ -82,6 +82,11 @@ namespace Tests.DBRepairTool
             Get<RadioButton>(form, "FileDiagnosisOnly").Checked = true;
             controller.FileSelected(m_file);
             Application.DoEvents();
+            Login(form, controller);
+        }
+
+        private static void Login(FDTScreen form, Controller controller)
+        {
             Assert.Equal(Screen.Login, controller.CurrentScreen);
             Get<TextBox>(form, "UserNameText").Text = "Admin";
             Get<Button>(form, "DiagnoseButton").PerformClick();
@@ -176,6 +181,31 @@ namespace Tests.DBRepairTool
                 Diagnose(form, controller);
                 Assert.Equal(Screen.FileDiagFinalResultScreenFixed, controller.CurrentScreen);
                 Assert.Equal(1, controller.m_DBCore.GetNumIssueFixedCount());
+            }
+        }
+
+        [Fact]
+        public void AdvancedFileDiagnosisForcesTheUnloadReload()
+        {
+            File.WriteAllText(m_file, "#FDSTUB\n\ncompany data");
+            using (FDTScreen form = ShowScreen())
+            {
+                Controller controller = Get<Controller>(form, "m_controller");
+                Get<RadioButton>(form, "FileDiagnosisOnly").Checked = true;
+                // The file as the Browse dialog lists it.
+                ComboBox files = Get<ComboBox>(form, "CompanyFileComboBox");
+                int index = files.Items.Add("Company.qbw");
+                Get<Dictionary<int, string>>(form, "qbwFileList").Add(index, m_file);
+                files.SelectedIndex = index;
+                typeof(FDTScreen).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new Message(), Keys.Control | Keys.A });
+                Application.DoEvents();
+                Assert.Equal(Screen.Advanced, controller.CurrentScreen);
+
+                Get<RadioButton>(form, "FileDiagnosisButton").Checked = true;
+                Get<Button>(form, "DiagnoseButton").PerformClick();
+                Application.DoEvents();
+                Login(form, controller);
+                Assert.Equal(Screen.FileDiagFinalResultScreenFixed, controller.CurrentScreen);
             }
         }
     }
