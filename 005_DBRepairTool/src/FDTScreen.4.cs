@@ -923,7 +923,9 @@ private void FixDataSyncCheckBox_CheckedChanged(object sender, EventArgs e)
             try
             {
                 System.Windows.Forms.RichTextBox rtb = (System.Windows.Forms.RichTextBox)sender;
-                if (rtb != null)
+                // Mono raises SelectionChanged from Select even when nothing changes, so a
+                // selection already collapsed at the end is left alone.
+                if (rtb != null && (rtb.SelectionStart != rtb.Text.Length || rtb.SelectionLength != 0))
                 {
                     // Every selection is collapsed to the end of the text, which keeps the user
                     // from selecting text in the box.
