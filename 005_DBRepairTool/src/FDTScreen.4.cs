@@ -923,7 +923,9 @@ private void FixDataSyncCheckBox_CheckedChanged(object sender, EventArgs e)
             try
             {
                 System.Windows.Forms.RichTextBox rtb = (System.Windows.Forms.RichTextBox)sender;
-                if (rtb != null)
+                // Mono raises SelectionChanged again for an unchanged selection, so one already
+                // at the end is left alone.
+                if (rtb != null && (rtb.SelectionStart != rtb.Text.Length || rtb.SelectionLength != 0))
                 {
                     // Every selection is collapsed to the end of the text, which keeps the user
                     // from selecting text in the box.
