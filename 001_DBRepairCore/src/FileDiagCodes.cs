@@ -33,6 +33,7 @@ namespace DBRepairCore
 
     public enum ES_DOWNGRADE
     {
+        ES_EDITION_FILE_DONE = 1,
         ES_EDITION_FILE_NOT_DONE = 2
     }
 }

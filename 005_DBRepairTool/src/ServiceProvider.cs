@@ -10,6 +10,7 @@ using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using Utilities;
 using System.Web.Script.Serialization;
+using System.Configuration;
 using Intuit.AuthWorkFlow.OTPLib;
 
 namespace DBRepairTool
@@ -30,6 +31,10 @@ namespace DBRepairTool
         // Email OTP PROD
         public const string SIMPLE_AUTH_TOKEN = "Intuit_APIKey intuit_apikey=<API_KEY>";
         public const string ENDPOINT_URL_SENDOTP = @"https://accountvalidation.api.example/esdowngrade/verifyOTP";
+        /// <summary>
+        /// The app.config setting that, when present, replaces ENDPOINT_URL_SENDOTP.
+        /// </summary>
+        public const string ENDPOINT_URL_SENDOTP_SETTING = "ESDowngradeVerifyOTPUrl";
 
         /// <summary>
         /// Milliseconds, as HttpWebRequest.Timeout expects: 120000 is two minutes.
@@ -125,7 +130,7 @@ namespace DBRepairTool
         private bool IsEmailAndOTPValid(string emailID, string OTP, out int errorCode)
         {
             bool isValid = false;
-            string uri = ServiceProvider.ENDPOINT_URL_SENDOTP;
+            string uri = ConfigurationManager.AppSettings[ENDPOINT_URL_SENDOTP_SETTING] ?? ServiceProvider.ENDPOINT_URL_SENDOTP;
             HttpStatusCode httpResponseStatusCode = HttpStatusCode.BadRequest;
             string json = new JavaScriptSerializer().Serialize(new Dictionary<string, string>()
             {

@@ -19,7 +19,8 @@
 /* LS_RET_VALUES: ValidateUserIdPassword also returns 0 (refused) and 1 (accepted). */
 #define LS_RET_PWD_INFO_CHANGED 2
 
-/* ES_DOWNGRADE: DBDowngradeESToProPrem returns 1 when the file was converted. */
+/* ES_DOWNGRADE: DBDowngradeESToProPrem's results; any other value is a failed conversion. */
+#define ES_EDITION_FILE_DONE 1
 #define ES_EDITION_FILE_NOT_DONE 2
 
 /* Values the C# code defines itself (DBRepairCore.QBW_FILE_STATE, FileDiagnosesStatus), repeated here. */

@@ -404,10 +404,37 @@ int isFileAccessible(const char *file, const char *eng, const char *ip, const ch
     return rw(norm(file, p));
 }
 
+/* The conversion drops the enterprise "flavour" line from the header and rewrites the file; a
+   file that cannot be opened for reading and writing is not done, a failed rewrite returns 0. */
 int DBDowngradeESToProPrem(const char *file)
 {
-    char p[PATH_MAX];
-    return usable(norm(file, p)) ? 1 : ES_EDITION_FILE_NOT_DONE;
+    char p[PATH_MAX], *b, *line, *end;
+    size_t n;
+    int ok;
+    FILE *f;
+    if (!usable(norm(file, p)) || !(f = fopen(p, "rb")))
+        return ES_EDITION_FILE_NOT_DONE;
+    fseek(f, 0, SEEK_END);
+    n = (size_t)ftell(f);
+    rewind(f);
+    b = malloc(n + 1);
+    ok = b && fread(b, 1, n, f) == n;
+    fclose(f);
+    if (ok) {
+        b[n] = 0;
+        end = strstr(b, "\n\n");
+        if ((line = strstr(b, "\nflavour=")) && !strncmp(b, "#FDSTUB", 7) && (!end || line < end)) {
+            if (!(end = strchr(line + 1, '\n')))
+                end = b + n;
+            memmove(line, end, n - (size_t)(end - b));
+            n -= (size_t)(end - line);
+        }
+        ok = (f = fopen(p, "wb")) && fwrite(b, 1, n, f) == n;
+        ok = f && !fclose(f) && ok;
+    }
+    free(b);
+    say("FileDiag stand-in: DBDowngradeESToProPrem %s %s", p, ok ? "converted" : "failed");
+    return ok ? ES_EDITION_FILE_DONE : 0;
 }
 
 int GetNumberIssueFixedCount(void) { return nfixed; }

@@ -1,0 +1,140 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using DBRepairTool;
+using Utilities;
+using Xunit;
+using Screen = DBRepairTool.Screen;
+
+namespace Tests.DBRepairTool
+{
+    /// <summary>
+    /// The enterprise downgrade through the form and its controller, against the account-validation
+    /// stand-in (accepting one code) and the engine stand-in.
+    /// </summary>
+    public class ESDowngradeTests : IDisposable
+    {
+        private const string Code = "482913";
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "esdowngrade-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_cwd = Directory.GetCurrentDirectory();
+        private readonly Process m_service;
+
+        public ESDowngradeTests()
+        {
+            Directory.CreateDirectory(m_dir);
+            // The stand-in listens where this test assembly's configuration points ServiceProvider.
+            string url = XDocument.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile).Descendants("add")
+                .First(a => (string)a.Attribute("key") == ServiceProvider.ENDPOINT_URL_SENDOTP_SETTING).Attribute("value").Value;
+            string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "accountvalidation.py");
+            m_service = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" {1} {2}", script, new Uri(url).Port, Code))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            // It prints its address once it listens.
+            m_service.StandardOutput.ReadLine();
+        }
+
+        public void Dispose()
+        {
+            m_service.Kill();
+            m_service.WaitForExit();
+            Directory.SetCurrentDirectory(m_cwd);
+            Directory.Delete(m_dir, true);
+        }
+
+        private static void Click(FDTScreen form)
+        {
+            typeof(FDTScreen).GetMethod("DiagnoseButton_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { FDTScreenTests.Get<Button>(form, "DiagnoseButton"), EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        private static void WaitFor(Controller controller, Screen screen)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (controller.CurrentScreen != screen && DateTime.Now < end)
+                Application.DoEvents();
+            Assert.Equal(screen, controller.CurrentScreen);
+        }
+
+        /// <summary>
+        /// Advanced, the admin login of the file, then the e-mail and code.
+        /// </summary>
+        private static void LoginAndEnter(FDTScreen form, Controller controller, string file, string code)
+        {
+            controller.CompanyFileFullPath = file;
+            controller.NotifyUserAction(UserAction.AdvancedFix);
+            FDTScreenTests.Get<RadioButton>(form, "ESDowngradeButton").Checked = true;
+            Click(form);
+            Assert.Equal(Screen.Login, controller.CurrentScreen);
+            FDTScreenTests.Get<TextBox>(form, "UserNameText").Text = "Admin";
+            FDTScreenTests.Get<TextBox>(form, "PasswordText").Text = "secret";
+            Click(form);
+            WaitFor(controller, Screen.ESDowngradeScreen);
+            FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingEmailText").Text = "owner@example.com";
+            FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingOTPText").Text = code;
+            Click(form);
+        }
+
+        private string CompanyFile(string flavour)
+        {
+            string file = Path.Combine(m_dir, "Company.qbw");
+            File.WriteAllText(file, "#FDSTUB\n" + flavour + "user=Admin\npassword=secret\n\ncompany data\n");
+            return file;
+        }
+
+        [Fact]
+        public void AcceptedCodeConvertsAnEnterpriseFile()
+        {
+            string file = CompanyFile("flavour=bel_stratum\n");
+            using (FDTScreen form = FDTScreenTests.ShowScreen())
+            {
+                Controller controller = FDTScreenTests.Get<Controller>(form, "m_controller");
+                LoginAndEnter(form, controller, file, Code);
+                WaitFor(controller, Screen.ESDowngradeConfirmationScreen);
+                Click(form);
+                WaitFor(controller, Screen.ESDowngradeSuccessScreen);
+                Assert.Equal(DBCompanyDowngradeResult.DowngradeSuccess, controller.ESDowngradeResult);
+                Assert.DoesNotContain("flavour=", File.ReadAllText(file));
+            }
+        }
+
+        [Fact]
+        public void RefusedCodeShowsTheFormsError()
+        {
+            using (FDTScreen form = FDTScreenTests.ShowScreen())
+            {
+                Controller controller = FDTScreenTests.Get<Controller>(form, "m_controller");
+                controller.NotifyUserAction(UserAction.DoESDowngradeOperation);
+                FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingEmailText").Text = "owner@example.com";
+                FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingOTPText").Text = "111111";
+                Click(form);
+                WaitFor(controller, Screen.ESDowngradeScreen);
+                Assert.Equal(ServiceProvider.ESDOWNGRADE_OTP_INVALID, controller.ESDowngradeEmailOTPServiceValidationErrorCode);
+                Assert.Equal("Invalid OTP", FDTScreenTests.Get<Label>(form, "ESDowngradeOTPError").Text);
+                Assert.Equal("", FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingOTPText").Text);
+            }
+        }
+
+        [Fact]
+        public void FileThatIsNotEnterpriseEndsOnTheInvalidFileFailure()
+        {
+            string file = CompanyFile("");
+            using (FDTScreen form = FDTScreenTests.ShowScreen())
+            {
+                Controller controller = FDTScreenTests.Get<Controller>(form, "m_controller");
+                LoginAndEnter(form, controller, file, Code);
+                WaitFor(controller, Screen.ESDowngradeConfirmationScreen);
+                Click(form);
+                WaitFor(controller, Screen.ESDowngradeOperationFailedScreen);
+                Assert.Equal(DBCompanyDowngradeResult.DowngradeFailedInvalidFile, controller.ESDowngradeResult);
+                Assert.Contains("invalid", FDTScreenTests.Get<RichTextBox>(form, "ESDowngradeGeneralMsgRichTextBox2").Text);
+            }
+        }
+    }
+}
