@@ -47,21 +47,6 @@ namespace Tests.DBRepairTool
             Directory.Delete(m_dir, true);
         }
 
-        private static void Click(FDTScreen form)
-        {
-            typeof(FDTScreen).GetMethod("DiagnoseButton_Click", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form, new object[] { FDTScreenTests.Get<Button>(form, "DiagnoseButton"), EventArgs.Empty });
-            Application.DoEvents();
-        }
-
-        private static void WaitFor(Controller controller, Screen screen)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (controller.CurrentScreen != screen && DateTime.Now < end)
-                Application.DoEvents();
-            Assert.Equal(screen, controller.CurrentScreen);
-        }
-
         /// <summary>
         /// Advanced, the admin login of the file, then the e-mail and code.
         /// </summary>
@@ -70,15 +55,15 @@ namespace Tests.DBRepairTool
             controller.CompanyFileFullPath = file;
             controller.NotifyUserAction(UserAction.AdvancedFix);
             FDTScreenTests.Get<RadioButton>(form, "ESDowngradeButton").Checked = true;
-            Click(form);
+            FDTScreenTests.Click(form, "DiagnoseButton");
             Assert.Equal(Screen.Login, controller.CurrentScreen);
             FDTScreenTests.Get<TextBox>(form, "UserNameText").Text = "Admin";
             FDTScreenTests.Get<TextBox>(form, "PasswordText").Text = "secret";
-            Click(form);
-            WaitFor(controller, Screen.ESDowngradeScreen);
+            FDTScreenTests.Click(form, "DiagnoseButton");
+            FDTScreenTests.WaitFor(controller, Screen.ESDowngradeScreen, 30);
             FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingEmailText").Text = "owner@example.com";
             FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingOTPText").Text = code;
-            Click(form);
+            FDTScreenTests.Click(form, "DiagnoseButton");
         }
 
         private string CompanyFile(string flavour)
@@ -96,9 +81,9 @@ namespace Tests.DBRepairTool
             {
                 Controller controller = FDTScreenTests.Get<Controller>(form, "m_controller");
                 LoginAndEnter(form, controller, file, Code);
-                WaitFor(controller, Screen.ESDowngradeConfirmationScreen);
-                Click(form);
-                WaitFor(controller, Screen.ESDowngradeSuccessScreen);
+                FDTScreenTests.WaitFor(controller, Screen.ESDowngradeConfirmationScreen, 30);
+                FDTScreenTests.Click(form, "DiagnoseButton");
+                FDTScreenTests.WaitFor(controller, Screen.ESDowngradeSuccessScreen, 30);
                 Assert.Equal(DBCompanyDowngradeResult.DowngradeSuccess, controller.ESDowngradeResult);
                 Assert.DoesNotContain("flavour=", File.ReadAllText(file));
             }
@@ -113,8 +98,8 @@ namespace Tests.DBRepairTool
                 controller.NotifyUserAction(UserAction.DoESDowngradeOperation);
                 FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingEmailText").Text = "owner@example.com";
                 FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingOTPText").Text = "111111";
-                Click(form);
-                WaitFor(controller, Screen.ESDowngradeScreen);
+                FDTScreenTests.Click(form, "DiagnoseButton");
+                FDTScreenTests.WaitFor(controller, Screen.ESDowngradeScreen, 30);
                 Assert.Equal(ServiceProvider.ESDOWNGRADE_OTP_INVALID, controller.ESDowngradeEmailOTPServiceValidationErrorCode);
                 Assert.Equal("Invalid OTP", FDTScreenTests.Get<Label>(form, "ESDowngradeOTPError").Text);
                 Assert.Equal("", FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingOTPText").Text);
@@ -129,9 +114,9 @@ namespace Tests.DBRepairTool
             {
                 Controller controller = FDTScreenTests.Get<Controller>(form, "m_controller");
                 LoginAndEnter(form, controller, file, Code);
-                WaitFor(controller, Screen.ESDowngradeConfirmationScreen);
-                Click(form);
-                WaitFor(controller, Screen.ESDowngradeOperationFailedScreen);
+                FDTScreenTests.WaitFor(controller, Screen.ESDowngradeConfirmationScreen, 30);
+                FDTScreenTests.Click(form, "DiagnoseButton");
+                FDTScreenTests.WaitFor(controller, Screen.ESDowngradeOperationFailedScreen, 30);
                 Assert.Equal(DBCompanyDowngradeResult.DowngradeFailedInvalidFile, controller.ESDowngradeResult);
                 Assert.Contains("invalid", FDTScreenTests.Get<RichTextBox>(form, "ESDowngradeGeneralMsgRichTextBox2").Text);
             }

@@ -1,6 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using DBRepairTool;
 using Xunit;
@@ -30,6 +32,32 @@ namespace Tests.DBRepairTool
         public static T Get<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+        }
+
+        /// <summary>
+        /// Clicks a button through its handler, as the user's click reaches it, and lets the form
+        /// handle what the click raised.
+        /// </summary>
+        public static void Click(FDTScreen form, string button)
+        {
+            typeof(FDTScreen).GetMethod(button + "_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { Get<Button>(form, button), EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Lets the form run until the controller is on the screen, then asserts it is.
+        /// </summary>
+        public static void WaitFor(Controller controller, Screen screen, int seconds = 60)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (controller.CurrentScreen != screen && watch.Elapsed.TotalSeconds < seconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Application.DoEvents();
+            Assert.Equal(screen, controller.CurrentScreen);
         }
 
         public static FDTScreen ShowScreen()
@@ -68,9 +96,7 @@ namespace Tests.DBRepairTool
             {
                 Controller controller = Get<Controller>(form, "m_controller");
                 Get<ComboBox>(form, "CompanyFileComboBox").Text = "";
-                Button diagnose = Get<Button>(form, "DiagnoseButton");
-                typeof(FDTScreen).GetMethod("DiagnoseButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { diagnose, EventArgs.Empty });
-                Application.DoEvents();
+                Click(form, "DiagnoseButton");
                 Assert.Equal(Screen.FileSelectWithMessage, controller.CurrentScreen);
                 Assert.True(Get<Label>(form, "FileSelectError").Visible);
             }

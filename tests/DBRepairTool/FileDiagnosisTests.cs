@@ -57,8 +57,7 @@ namespace Tests.DBRepairTool
                     }
             };
             closeDialogs.Start();
-            typeof(FDTScreen).GetMethod("DiagnoseButton_Click", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form, new object[] { FDTScreenTests.Get<Button>(form, "DiagnoseButton"), EventArgs.Empty });
+            FDTScreenTests.Click(form, "DiagnoseButton");
             Stopwatch watch = Stopwatch.StartNew();
             while ((controller.CurrentScreen == Screen.Login || controller.CurrentScreen == Screen.DiagnoseRepair) && watch.Elapsed.TotalSeconds < 60)
             {

@@ -48,24 +48,6 @@ namespace Tests.DBRepairTool
             Directory.Delete(m_dir, true);
         }
 
-        private static void Click(FDTScreen form, string handler, string button)
-        {
-            typeof(FDTScreen).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form, new object[] { FDTScreenTests.Get<Button>(form, button), EventArgs.Empty });
-        }
-
-        private static void WaitFor(Controller controller, Screen screen)
-        {
-            DateTime end = DateTime.Now.AddSeconds(60);
-            while (controller.CurrentScreen != screen && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Application.DoEvents();
-            Assert.Equal(screen, controller.CurrentScreen);
-        }
-
         /// <summary>
         /// The network option (after the file option was picked first) on a file of this
         /// computer, from a workstation: the check runs and its problems are listed.
@@ -79,10 +61,10 @@ namespace Tests.DBRepairTool
                 FDTScreenTests.Get<RadioButton>(form, "FileDiagnosisOnly").Checked = true;
                 FDTScreenTests.Get<RadioButton>(form, "LocalHostNDTButton").Checked = true;
                 controller.FileSelected(Path.Combine(m_dir, "Company.qbw"));
-                WaitFor(controller, Screen.QueryUserToShowNetworkResults);
+                FDTScreenTests.WaitFor(controller, Screen.QueryUserToShowNetworkResults);
                 FDTScreenTests.Get<RadioButton>(form, "NDTQueryRadioBtnYes").Checked = true;
-                Click(form, "CancelBtn_Click", "CancelBtn");
-                WaitFor(controller, Screen.NDTOnlyResult);
+                FDTScreenTests.Click(form, "CancelBtn");
+                FDTScreenTests.WaitFor(controller, Screen.NDTOnlyResult);
 
                 Assert.Equal(ConnectivityStatus.Green, controller.NetworkCheckStatus.FileOpenStatus);
                 Assert.True(controller.NetworkCheckStatus.FileDirWritable);
@@ -106,14 +88,14 @@ namespace Tests.DBRepairTool
                 FDTScreenTests.Get<RadioButton>(form, "LocalHostNDTButton").Checked = true;
                 string file = Path.Combine(m_dir, "Company.qbw");
                 controller.FileSelected(file);
-                WaitFor(controller, Screen.QueryUserToShowNetworkResults);
-                Click(form, "CancelBtn_Click", "CancelBtn");
-                WaitFor(controller, Screen.SharingFolders);
+                FDTScreenTests.WaitFor(controller, Screen.QueryUserToShowNetworkResults);
+                FDTScreenTests.Click(form, "CancelBtn");
+                FDTScreenTests.WaitFor(controller, Screen.SharingFolders);
                 Assert.False(controller.NetworkCheckStatus.IsCompanyFileFolderShared);
 
                 FDTScreenTests.Get<RadioButton>(form, "ShareFoldersRadioBtnYes").Checked = true;
-                Click(form, "CancelBtn_Click", "CancelBtn");
-                WaitFor(controller, Screen.NDTOnlyResult);
+                FDTScreenTests.Click(form, "CancelBtn");
+                FDTScreenTests.WaitFor(controller, Screen.NDTOnlyResult);
                 bool shared = NetworkFolderShareSettings.IsFolderSharedOverNetwork(file);
                 Assert.Equal(shared, controller.NetworkCheckStatus.IsCompanyFileFolderShared);
                 Assert.Equal(shared ? "1" : "0", controller.m_tracker.GetKeyValueFromSplunkDictionary("FolderShared"));
@@ -139,13 +121,13 @@ namespace Tests.DBRepairTool
                 {
                     Controller controller = FDTScreenTests.Get<Controller>(form, "m_controller");
                     controller.NotifyUserAction(UserAction.AdvancedFix);
-                    WaitFor(controller, Screen.Advanced);
+                    FDTScreenTests.WaitFor(controller, Screen.Advanced);
                     FDTScreenTests.Get<RadioButton>(form, "RemoteHostNDTButton").Checked = true;
-                    Click(form, "DiagnoseButton_Click", "DiagnoseButton");
-                    WaitFor(controller, Screen.HostingServer);
+                    FDTScreenTests.Click(form, "DiagnoseButton");
+                    FDTScreenTests.WaitFor(controller, Screen.HostingServer);
                     FDTScreenTests.Get<TextBox>(form, "HostNameTextBox").Text = "127.0.0.1";
-                    Click(form, "DiagnoseButton_Click", "DiagnoseButton");
-                    WaitFor(controller, Screen.NDTOnlyResult);
+                    FDTScreenTests.Click(form, "DiagnoseButton");
+                    FDTScreenTests.WaitFor(controller, Screen.NDTOnlyResult);
 
                     Assert.True(controller.NetworkCheckStatus.RemoteHostingServer);
                     Assert.True(controller.NetworkCheckStatus.HostIsReachable);

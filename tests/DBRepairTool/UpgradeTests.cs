@@ -53,13 +53,6 @@ namespace Tests.DBRepairTool
             return program;
         }
 
-        private static void ClickDiagnoseButton(FDTScreen form)
-        {
-            typeof(FDTScreen).GetMethod("DiagnoseButton_Click", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form, new object[] { FDTScreenTests.Get<Button>(form, "DiagnoseButton"), EventArgs.Empty });
-            Application.DoEvents();
-        }
-
         [Fact]
         public void OlderFileIsUpgradedAndOpenedInTheChosenVersion()
         {
@@ -79,11 +72,11 @@ namespace Tests.DBRepairTool
                 Application.DoEvents();
                 FDTScreenTests.Get<TextBox>(form, "UserNameText").Text = "Admin";
                 FDTScreenTests.Get<TextBox>(form, "PasswordText").Text = "secret";
-                ClickDiagnoseButton(form);
+                FDTScreenTests.Click(form, "DiagnoseButton");
                 Assert.Equal(Screen.QBUpgradeScreen, controller.CurrentScreen);
                 Assert.True(controller.autoUpgradeFlag);
 
-                ClickDiagnoseButton(form);
+                FDTScreenTests.Click(form, "DiagnoseButton");
                 Stopwatch wait = Stopwatch.StartNew();
                 using (Timer dialogs = new Timer { Interval = 500 })
                 {
@@ -98,7 +91,7 @@ namespace Tests.DBRepairTool
                 Assert.Equal(new object[] { "Pro 2024", "Accountant 2023" }, versions.Items.Cast<object>());
 
                 versions.SelectedItem = "Accountant 2023";
-                ClickDiagnoseButton(form);
+                FDTScreenTests.Click(form, "DiagnoseButton");
                 Assert.True(closed);
                 while (!File.Exists(older + ".opened") && wait.Elapsed.TotalSeconds < 70)
                     Application.DoEvents();

@@ -51,17 +51,6 @@ namespace Tests.DBRepairTool
             typeof(FDTScreen).GetMethod(button + "_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { Get<Button>(form, button), EventArgs.Empty });
         }
 
-        private static void WaitFor(Controller controller, Screen screen)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (controller.CurrentScreen != screen && watch.Elapsed.TotalSeconds < 60)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.Equal(screen, controller.CurrentScreen);
-        }
-
         /// <summary>
         /// Send File on the failure screen, the customer's details, then the upload to the end.
         /// </summary>
@@ -87,7 +76,7 @@ namespace Tests.DBRepairTool
             {
                 Controller controller = SendFile(form, m_file);
                 Assert.True(controller.isUploadAvailable());
-                WaitFor(controller, Screen.UploadCompleted);
+                FDTScreenTests.WaitFor(controller, Screen.UploadCompleted);
                 Application.DoEvents();
 
                 string received = Path.Combine(m_receiver, "ann@example.com_Company.qbw");
@@ -129,7 +118,7 @@ namespace Tests.DBRepairTool
                 Assert.Equal(Screen.Upload, controller.CurrentScreen);
                 Click(form, "CancelBtn");
                 cancelled.Set();
-                WaitFor(controller, Screen.ResumeUpload);
+                FDTScreenTests.WaitFor(controller, Screen.ResumeUpload);
 
                 string received = Path.Combine(m_receiver, "ann@example.com_Company.qbw");
                 long held = new FileInfo(received).Length;
@@ -137,7 +126,7 @@ namespace Tests.DBRepairTool
 
                 resuming = true;
                 Click(form, "ResumeButton");
-                WaitFor(controller, Screen.UploadCompleted);
+                FDTScreenTests.WaitFor(controller, Screen.UploadCompleted);
                 Assert.Equal((int)(held * 100 / new FileInfo(m_file).Length), resumedAt);
                 Assert.Equal(Hash(m_file), Hash(received));
             }
