@@ -375,7 +375,7 @@ namespace Utilities
         /// Hands a link, file or folder to the desktop: through its association on Windows, through
         /// xdg-open elsewhere (Mono's shell execute does not start the opener itself).
         /// </summary>
-        private static void StartWithDesktopOpener(string target)
+        public static void StartWithDesktopOpener(string target)
         {
             if (Environment.OSVersion.Platform == PlatformID.Unix)
                 Process.Start("xdg-open", "\"" + target.Replace("\"", "\\\"") + "\"");

@@ -30,7 +30,7 @@ namespace LaunchFileDrReadMe
             try
             {
                 Directory.SetCurrentDirectory(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
-                Process.Start(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\ReadMe.txt");
+                Util.StartWithDesktopOpener(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "ReadMe.txt"));
             }
             catch (Exception ex)
             {

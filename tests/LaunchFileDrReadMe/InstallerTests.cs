@@ -1,0 +1,50 @@
+using System;
+using System.Collections;
+using System.Configuration.Install;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using LaunchFileDrReadMe;
+using Xunit;
+
+namespace Tests.LaunchFileDrReadMe
+{
+    public class InstallerTests
+    {
+        [Fact]
+        public void CommittedInstallOpensTheReadMeBesideTheProgram()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "installer-" + Guid.NewGuid().ToString("N"));
+            string cwd = Directory.GetCurrentDirectory();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            string program = typeof(Installer1).Assembly.Location;
+            Directory.CreateDirectory(dir);
+            try
+            {
+                // The desktop's opener stand-in: records what it is given.
+                string record = Path.Combine(dir, "opened.txt");
+                string opener = Path.Combine(dir, "xdg-open");
+                File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" >> '" + record + "'\n");
+                Process.Start("chmod", "+x " + opener).WaitForExit();
+                Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+
+                // What Mono's installutil does: install, then commit, raising the committed event itself.
+                Installer1 installer = new Installer1 { Context = new InstallContext() };
+                IDictionary state = new Hashtable();
+                installer.Install(state);
+                installer.Commit(state);
+                typeof(Installer).GetMethod("OnCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(installer, new object[] { state });
+
+                for (int i = 0; i < 100 && !File.Exists(record); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Equal(Path.Combine(Path.GetDirectoryName(program), "ReadMe.txt"), File.ReadAllText(record).Trim());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.SetCurrentDirectory(cwd);
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
