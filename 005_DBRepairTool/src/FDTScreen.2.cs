@@ -301,7 +301,7 @@ namespace DBRepairTool
                     }
                     if (!loginPaneltableLayoutPanel.Controls.Contains(fileSelectRow1flowLayoutPanel))
                     {
-                        loginPaneltableLayoutPanel.Controls.Add(fileSelectRow1flowLayoutPanel);
+                        loginPaneltableLayoutPanel.Controls.Add(fileSelectRow1flowLayoutPanel, 1, 1);
                     }
 
                     label15.Text = "We have to make sure it's you";

@@ -2929,7 +2929,7 @@ namespace DBRepairTool
             // resultPanellinkLabel
             // 
             this.resultPanellinkLabel.AutoSize = true;
-            this.resultPanellinkLabel.Dock = DockStyle.Fill;
+            this.resultPanellinkLabel.MaximumSize = new System.Drawing.Size(506, 0);
             this.resultPanellinkLabel.Font = new Font("Tahoma", 10.15F);
             this.resultPanellinkLabel.Location = new System.Drawing.Point(4, 26);
             this.resultPanellinkLabel.Margin = new System.Windows.Forms.Padding(4, 8, 0, 0);

@@ -563,8 +563,10 @@ namespace DBRepairTool
             // paint while the slower control creation and controller setup run on the same thread.
             scr = new splashScreen();
             scr.Show();
+            Application.DoEvents();
             scr.Refresh();
             InitializeComponent();
+            m_WindowSize = this.Size;
             InitScreenControlMap();
             SetInitialValues();
             InitWindowsFirewallMessages();

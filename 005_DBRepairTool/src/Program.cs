@@ -160,6 +160,7 @@ namespace DBRepairTool
             #region Main
             splashScreen splashscreen = new splashScreen();
             splashscreen.Show();
+            Application.DoEvents();
             splashscreen.Refresh();
 
             if (File.Exists(Directory.GetCurrentDirectory() + "/QBFDTVersion.html"))
