@@ -12,7 +12,6 @@ namespace DBRepairTool
     {
         partial void OnESDowngradeAction(UserAction action, object data, ref bool handled)
         {
-            handled = true;
             switch (action)
             {
                 case UserAction.DoESDowngradeLoginAction:
@@ -44,9 +43,9 @@ namespace DBRepairTool
                     RunWorker("ESDowngradeOperation", DowngradeCompanyFile);
                     break;
                 default:
-                    handled = false;
-                    break;
+                    return;
             }
+            handled = true;
         }
 
         /// <summary>

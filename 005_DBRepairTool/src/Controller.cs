@@ -354,6 +354,7 @@ namespace DBRepairTool
                     Util.KillDbProc();
                     CleanUpWorkingCopy();
                 }
+                m_tracker.FileName = CompanyFileFullPath;
                 m_tracker.UpdateTrackingData();
             }
             catch (Exception ex)

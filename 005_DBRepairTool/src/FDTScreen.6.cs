@@ -2400,9 +2400,9 @@ namespace DBRepairTool
             // 
             this.ResumeButton.Font = new System.Drawing.Font("Tahoma", 9F);
             this.ResumeButton.Location = new System.Drawing.Point(145, 78);
-            this.ResumeButton.Margin = new System.Windows.Forms.Padding(4);
+            this.ResumeButton.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
             this.ResumeButton.Name = "ResumeButton";
-            this.ResumeButton.Size = new System.Drawing.Size(133, 33);
+            this.ResumeButton.Size = new System.Drawing.Size(133, 27);
             this.ResumeButton.TabIndex = 224;
             this.ResumeButton.Text = "Resume";
             this.ResumeButton.UseVisualStyleBackColor = true;
@@ -2432,9 +2432,9 @@ namespace DBRepairTool
             // 
             this.UploadButton.Font = new System.Drawing.Font("Tahoma", 9F);
             this.UploadButton.Location = new System.Drawing.Point(4, 78);
-            this.UploadButton.Margin = new System.Windows.Forms.Padding(4);
+            this.UploadButton.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
             this.UploadButton.Name = "UploadButton";
-            this.UploadButton.Size = new System.Drawing.Size(133, 33);
+            this.UploadButton.Size = new System.Drawing.Size(133, 27);
             this.UploadButton.TabIndex = 2;
             this.UploadButton.Text = "Send File";
             this.UploadButton.UseVisualStyleBackColor = true;

@@ -348,6 +348,7 @@ namespace DBRepairTool
                 listFixFailedWithUpload.Add(NoSuccessPanel);
                 listFixFailedWithUpload.Add(TopLabel);
                 listFixFailedWithUpload.Add(FixFailedUploadInnerPanel);
+                listFixFailedWithUpload.Add(UploadButton);
                 m_screenControlMap.Add(Screen.FixFailedWithUpload, listFixFailedWithUpload);
                 //FixFailedWithAdr
                 List<Control> listFixFailedWithADR = new List<Control>();
@@ -362,6 +363,7 @@ namespace DBRepairTool
                 listFixFailedWithADRUplaod.Add(NoSuccessPanel);
                 listFixFailedWithADRUplaod.Add(FixFailedADRUploadInnerPanel);
                 listFixFailedWithADRUplaod.Add(TopLabel);
+                listFixFailedWithADRUplaod.Add(UploadButton);
                 m_screenControlMap.Add(Screen.FixFailedWithADRAndUpload, listFixFailedWithADRUplaod);
                 //MissingNameFixFailDataSyncErr
                 List<Control> listMissingNameFixFailDataSyncErr = new List<Control>();

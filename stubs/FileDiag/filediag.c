@@ -30,7 +30,7 @@
 
 typedef void (*msg_cb)(const char *);
 
-static char cur[PATH_MAX], recovered[PATH_MAX], refused[PATH_MAX], instdir[PATH_MAX], padfile[PATH_MAX];
+static char cur[PATH_MAX], db[PATH_MAX], recovered[PATH_MAX], refused[PATH_MAX], instdir[PATH_MAX], padfile[PATH_MAX];
 static char problem[512], solution[512], summary[1024];
 static const char *why = "";
 static int state, nfixed, nunfixed, fixstate, padpos;
@@ -223,6 +223,7 @@ int ValidateUserIdPassword(msg_cb status, const char *file, const char *user, co
 {
     char u[256], w[256];
     int r = 0, st = classify(norm(file, cur));
+    snprintf(db, sizeof db, "%s", cur); /* the database the login opens, which ValidateDataBase checks */
     if (status)
         status("Checking the user name and password...");
     if (st == VALIDE_QBW_FILE && !rw(cur))
@@ -399,7 +400,7 @@ int TryWithNormalRecovery(const char *file)
 
 int GetTempFileDir(char *out) { return (int)strlen(tempdir(out, 512)); }
 void StopRunningFDServer(void) { say("FileDiag stand-in: StopRunningFDServer"); }
-int ValidateDataBase(void) { return classify(cur) == VALIDE_QBW_FILE && hnum(cur, "dbvalid", 1); }
+int ValidateDataBase(void) { return classify(db) == VALIDE_QBW_FILE && hnum(db, "dbvalid", 1); }
 
 int isFileAccessible(const char *file, const char *eng, const char *ip, const char *port)
 {

@@ -45,6 +45,7 @@ namespace Tests.DBRepairTool
         public void Dispose()
         {
             CultureInfo.DefaultThreadCurrentCulture = null;
+            CmdArguments.mergeAdrTlgFlag = CmdArguments.MergeAdrTlgStage.release;
             Thread.CurrentThread.CurrentCulture = m_culture;
             Registry.LocalMachine.DeleteSubKeyTree(QBProductsTests.ProductsKey, false);
             Directory.SetCurrentDirectory(m_cwd);
@@ -184,6 +185,28 @@ namespace Tests.DBRepairTool
             }
         }
 
+        /// <summary>
+        /// The Advanced screen's option for m_file, chosen as the user does (Ctrl+A once the file
+        /// is listed), up to its result screen.
+        /// </summary>
+        private void DiagnoseWithAdvancedOption(FDTScreen form, Controller controller, string option)
+        {
+            Get<RadioButton>(form, "FileDiagnosisOnly").Checked = true;
+            // The file as the Browse dialog lists it.
+            ComboBox files = Get<ComboBox>(form, "CompanyFileComboBox");
+            int index = files.Items.Add("Company.qbw");
+            Get<Dictionary<int, string>>(form, "qbwFileList").Add(index, m_file);
+            files.SelectedIndex = index;
+            typeof(FDTScreen).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new Message(), Keys.Control | Keys.A });
+            Application.DoEvents();
+            Assert.Equal(Screen.Advanced, controller.CurrentScreen);
+
+            Get<RadioButton>(form, option).Checked = true;
+            Get<Button>(form, "DiagnoseButton").PerformClick();
+            Application.DoEvents();
+            Login(form, controller);
+        }
+
         [Fact]
         public void AdvancedFileDiagnosisForcesTheUnloadReload()
         {
@@ -191,21 +214,24 @@ namespace Tests.DBRepairTool
             using (FDTScreen form = ShowScreen())
             {
                 Controller controller = Get<Controller>(form, "m_controller");
-                Get<RadioButton>(form, "FileDiagnosisOnly").Checked = true;
-                // The file as the Browse dialog lists it.
-                ComboBox files = Get<ComboBox>(form, "CompanyFileComboBox");
-                int index = files.Items.Add("Company.qbw");
-                Get<Dictionary<int, string>>(form, "qbwFileList").Add(index, m_file);
-                files.SelectedIndex = index;
-                typeof(FDTScreen).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new Message(), Keys.Control | Keys.A });
-                Application.DoEvents();
-                Assert.Equal(Screen.Advanced, controller.CurrentScreen);
-
-                Get<RadioButton>(form, "FileDiagnosisButton").Checked = true;
-                Get<Button>(form, "DiagnoseButton").PerformClick();
-                Application.DoEvents();
-                Login(form, controller);
+                DiagnoseWithAdvancedOption(form, controller, "FileDiagnosisButton");
                 Assert.Equal(Screen.FileDiagFinalResultScreenFixed, controller.CurrentScreen);
+            }
+        }
+
+        [Fact]
+        public void FailedMergeOfTheBackupCopyLeavesAValidFileValid()
+        {
+            File.WriteAllText(m_file, "#FDSTUB\n\ncompany data");
+            File.WriteAllText(m_file + ".TLG", "#FDSTUB\nkind=tlg\noffset=20\n\nlog");
+            WriteBackupCopy("#FDSTUB\nversion=34\noffset=30\n\nbackup data");
+            using (FDTScreen form = ShowScreen())
+            {
+                Controller controller = Get<Controller>(form, "m_controller");
+                DiagnoseWithAdvancedOption(form, controller, "MergeAdrTlgButton");
+                Assert.Equal("Failed", controller.m_tracker.GetKeyValueFromSplunkDictionary("MergeTLG"));
+                Assert.Equal("1", controller.m_tracker.GetKeyValueFromSplunkDictionary("validation"));
+                Assert.Equal(Screen.NoProblem, controller.CurrentScreen);
             }
         }
     }

@@ -6,6 +6,7 @@ using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
 using DBRepairTool;
+using Utilities;
 using Xunit;
 using static Tests.DBRepairTool.FDTScreenTests;
 using Screen = DBRepairTool.Screen;
@@ -26,8 +27,11 @@ namespace Tests.DBRepairTool
             Directory.CreateDirectory(m_dir);
             Directory.CreateDirectory(m_receiver);
             m_file = Path.Combine(m_dir, "Company.qbw");
+            // A file the engine stand-in cannot repair, so the diagnosis ends on a failure screen.
+            byte[] header = System.Text.Encoding.ASCII.GetBytes("#FDSTUB\nissues_unfixed=1\n\n");
             byte[] data = new byte[3 * 1024 * 1024 + 12345];
             new Random(10).NextBytes(data);
+            Array.Copy(header, data, header.Length);
             File.WriteAllBytes(m_file, data);
         }
 
@@ -52,13 +56,19 @@ namespace Tests.DBRepairTool
         }
 
         /// <summary>
-        /// Send File on the failure screen, the customer's details, then the upload to the end.
+        /// A file diagnosis that ends on the failure screen, Send File there, the customer's
+        /// details, then the upload to the end.
         /// </summary>
         private static Controller SendFile(FDTScreen form, string companyFile)
         {
             Controller controller = Get<Controller>(form, "m_controller");
-            controller.CompanyFileFullPath = companyFile;
-            controller.NotifyUserAction(UserAction.UploadFile);
+            Get<RadioButton>(form, "FileDiagnosisOnly").Checked = true;
+            controller.FileSelected(companyFile);
+            Application.DoEvents();
+            Get<TextBox>(form, "UserNameText").Text = "Admin";
+            Click(form, "DiagnoseButton");
+            FDTScreenTests.WaitFor(controller, Screen.FixFailedWithUpload);
+            Click(form, "UploadButton");
             Assert.Equal(Screen.CustomerInformation, controller.CurrentScreen);
             Get<TextBoxBase>(form, "FirstName").Text = "Ann";
             Get<TextBoxBase>(form, "LastName").Text = "Lee";
@@ -85,6 +95,13 @@ namespace Tests.DBRepairTool
                 Assert.Equal("Thank you. Your file was sent to support.", Get<Label>(form, "FileUploadSuccessUserMsg").Text);
                 Assert.Contains("ann@example.com", Get<RichTextBox>(form, "UploadMessage").Text);
                 Assert.Equal("COMPLETE", controller.m_tracker.GetKeyValueFromSplunkDictionary("UploadState"));
+
+                // While sending is offered, the run's tracking waits for the close.
+                QBFDTracker.Initialize(new CloudLoggerFacade());
+                string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "CLSEvents.log");
+                File.Delete(log);
+                controller.CheckDataUpload();
+                Assert.Contains(File.ReadAllLines(log), l => l.Contains("FileName=" + m_file));
             }
         }
 
