@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -45,6 +46,9 @@ namespace Tests.DBRepairTool
             QBConnectivity.m_QBInstances.Clear();
             Registry.LocalMachine.DeleteSubKeyTree(QBProductsTests.ProductsKey, false);
             Registry.LocalMachine.DeleteSubKeyTree(NetworkRepairTests.ServiceKey(34), false);
+            // A share left for a folder gone makes "net usershare info" fail for every share.
+            if (NetworkFolderShareSettings.IsFolderSharedOverNetwork(Path.Combine(m_dir, "Company.qbw")))
+                Process.Start("net", "usershare delete " + Path.GetFileName(m_dir)).WaitForExit();
             Directory.Delete(m_dir, true);
         }
 

@@ -19,7 +19,8 @@ namespace NetworkRepairCore
             Failure
         }
 
-        private const string EVERYONE_FULL = "Everyone:F";
+        // Everyone by its SID: net usershare converts a name only through a running Samba server.
+        private const string EVERYONE_FULL = "S-1-1-0:F";
         private static ILogger log = new QBFDLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
@@ -44,7 +45,7 @@ namespace NetworkRepairCore
         public static SharingFolderErr ShareFolder(string dirPath, string shareName, string description, bool isOSVista, bool everyoneFull)
         {
             string output;
-            int exit = Net(out output, "usershare", "add", shareName, Local(dirPath), description, everyoneFull ? EVERYONE_FULL : "Everyone:R");
+            int exit = Net(out output, "usershare", "add", shareName, Local(dirPath), description, everyoneFull ? EVERYONE_FULL : "S-1-1-0:R");
             return exit == 0 ? SharingFolderErr.Success : SharingFolderErr.Failure;
         }
 
