@@ -4136,6 +4136,9 @@ namespace NetworkRepairCore
                                 string tmpRegValue = value.Substring(0, pos_dbeq) + "=" + port + tmpStr;
 
                                 pKey.SetValue("Parameters", tmpRegValue, RegistryValueKind.String);
+                                // Written through at once: Mono writes a key's file only when flushed, closed or
+                                // seconds later, and the service started next reads it there.
+                                pKey.Flush();
                             }
 
                         }
