@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -22,6 +23,7 @@ namespace Tests.NetworkRepairCore
         private readonly string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         private readonly string cwd = Directory.GetCurrentDirectory();
         private readonly string path = Environment.GetEnvironmentVariable("PATH");
+        private readonly string tmp = Environment.GetEnvironmentVariable("TMPDIR");
         private string CompanyFile { get { return dir + "\\co.qbw"; } }
 
         public NetworkRepairTests()
@@ -35,6 +37,10 @@ namespace Tests.NetworkRepairCore
         {
             Directory.SetCurrentDirectory(cwd);
             Environment.SetEnvironmentVariable("PATH", path);
+            Environment.SetEnvironmentVariable("TMPDIR", tmp);
+            foreach (string pid in Directory.GetFiles(dir, "sc-*.pid"))
+                Process.GetProcessById(int.Parse(File.ReadAllText(pid))).Kill();
+            QBConnectivity.m_QBInstances.Clear();
             foreach (string key in new[] { QBProductsTests.ProductsKey, DbMgrKey(28), DbMgrKey(34), ServiceKey(34) })
                 Registry.LocalMachine.DeleteSubKeyTree(key, false);
             Directory.Delete(dir, true);
@@ -103,25 +109,33 @@ namespace Tests.NetworkRepairCore
             Assert.Equal(ConnectivityStatus.Red, repair.CheckNetworkAccessToFile().FileOpenStatus);
         }
 
+        /// <summary>
+        /// The repair on the server while its database service runs: the configured port is in
+        /// use, so a free port goes into the service parameters, the service commands (through the
+        /// "cmd" and "sc" stand-ins beside the tests) start the database service there, and it is
+        /// reachable.
+        /// </summary>
         [Fact]
-        public void RepairRunsToTheDatabasePingAfterRestartingServices()
+        public void RepairStartsTheDatabaseServiceOnTheNewPort()
         {
             int dbPort = FreePort();
             Install(34, "hostingservice", dbPort);
             NetworkRepair repair = new NetworkRepair();
             repair.FileFullName = CompanyFile;
-            Assert.False(repair.CheckNetworkAccessToFile().DBServiceReachable);
-
-            // The service commands go through the "cmd" stand-in beside the tests.
+            repair.QBConnectionInfo(CompanyFile);
             Environment.SetEnvironmentVariable("PATH", AppDomain.CurrentDomain.BaseDirectory + ":" + path);
+            // The services "sc" starts keep their pid files here, to be ended with the test.
+            Environment.SetEnvironmentVariable("TMPDIR", dir);
             TcpListener db = new TcpListener(IPAddress.Loopback, dbPort);
             db.Start();
             try
             {
+                Assert.True(repair.CheckNetworkAccessToFile().DBServiceReachable);
                 NetworkConnectivityStatus status = repair.RepairNetworkAccessToFile();
-                // Reached only past the monitor-service start and the service commands.
+                int newPort = new QBConnectivity().GetDBPort(34);
+                Assert.NotEqual(dbPort, newPort);
                 Assert.True(status.DBServiceReachable);
-                Assert.Equal(dbPort, status.NewportNumber);
+                Assert.Equal(newPort, status.NewportNumber);
             }
             finally
             {
