@@ -1,6 +1,6 @@
 // Stand-in for the Windows firewall type library (NetFwTypeLib, in FirewallAPI.dll): the interfaces
 // and enum values the network repair code calls, declared only. Its objects come from Windows COM
-// activation, which fails on this runtime; every caller catches that and reads "no Windows firewall".
+// activation, which fails on this runtime; every caller catches that: no firewall is found and a repair defines no exceptions.
 using System.Collections;
 
 namespace NetFwTypeLib
