@@ -791,6 +791,7 @@ namespace DBRepairCore
                         Util.KillDbProc();
                         Thread.Sleep(1000);
                         ret_val = 1;
+                        m_recoveryCount++;
                         continue;
                     }
                     else if (ret_val == 2 && SavedBackupFile != null)
@@ -1622,9 +1623,10 @@ namespace DBRepairCore
                     log.Info(String.Format("Recovered file name : {0}", refFileName.ToString()));
                     if (System.IO.File.Exists(refFileName.ToString()))
                     {
-                        // The caller's file is deleted before the copy. If the copy then fails,
-                        // only the recovered file is left, and the status becomes seat access.
-                        Util.DeleteFile(compFile);
+                        // The copy overwrites the caller's file rather than deleting it first,
+                        // so a copy that cannot start leaves it in place; the status then
+                        // becomes seat access.
+                        RemoveReadOnyFileAttribute(compFile);
                         bool fileCopied = true;
                         try
                         {

@@ -102,6 +102,27 @@ namespace Tests.DBRepairCore
         }
 
         [Fact]
+        public void FailedCopyBackKeepsTheCompanyFile()
+        {
+            string file = CompanyFile("#FDSTUB\nuser=Admin\npassword=secret");
+            string data = File.ReadAllText(file);
+            Core core = NewCore();
+            Assert.Equal(1, core.CreateWrDirectory_CopyFile(file));
+            string recovered = Path.Combine(dir, "engine", Path.GetFileName(core.wCompnanyFile.Replace('\\', '/')));
+            Directory.CreateDirectory(Path.GetDirectoryName(recovered));
+
+            ulong result;
+            using (new FileStream(recovered, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+            {
+                result = core.Diagnose_RepairFileIssues(file, "Admin", "secret", false, false, false);
+            }
+            core.CleanUpWrokingDir();
+
+            Assert.Equal((ulong)DF_GetFileStatus.DF_GFS_SEATACCESS, result);
+            Assert.Equal(data, File.ReadAllText(file));
+        }
+
+        [Fact]
         public void MissingFileIsReportedNotFound()
         {
             string file = Path.Combine(dir, "Missing.qbw");
