@@ -2217,9 +2217,9 @@ namespace DBRepairCore
                     if (uCount > 0 && uCount < 999)
                     {
                         DBRepairCore.StopRunningDB(qbwFile, engname, (String.IsNullOrWhiteSpace(fileGuid)) ? null: fileGuid);
-                        wCompnanyFile =string.Format("{0}\\qbfdtworkingfile.qbw", wDirectory);
-                        ret = CopyFile(qbwFile, wCompnanyFile);
                     }
+                    wCompnanyFile =string.Format("{0}\\qbfdtworkingfile.qbw", wDirectory);
+                    ret = CopyFile(qbwFile, wCompnanyFile);
                     if (!String.IsNullOrEmpty(QBPath))
                     {
                         log.Info("QuickBooks is running, we are closing QB forcefully");

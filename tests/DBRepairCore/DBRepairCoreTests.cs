@@ -155,5 +155,16 @@ namespace Tests.DBRepairCore
             Assert.StartsWith(Path.Combine(dir, "BackupFile"), core.TLG_FileName.Replace('\\', '/'));
             Assert.Equal("log", File.ReadAllText(core.TLG_FileName));
         }
+
+        [Fact]
+        public void SingleUserFileIsCopiedWithoutKillingEveryProcess()
+        {
+            string file = CompanyFile("");
+            Core core = NewCore();
+            Assert.Equal(1, core.CreateWrDirectory_CopyFile(file));
+
+            Assert.Equal(1, core.CopyQBWFileToWorkingDir(file, "", 0, null));
+            Assert.Null(tracker.GetKeyValueFromSplunkDictionary("KillAllProc"));
+        }
     }
 }
