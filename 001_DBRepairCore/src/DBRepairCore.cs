@@ -727,9 +727,8 @@ namespace DBRepairCore
                     state = GetDbFileStatus(companyFile, fileStartOffset);
                 }
                 startOffset = fileStartOffset.ToString();
-                // Trim returns a new string, so startOffset keeps any padding from the native
-                // buffer.
-                startOffset.Trim();
+                // Padding from the native buffer is trimmed off.
+                startOffset = startOffset.Trim();
 
                 return state;
             }
@@ -1268,6 +1267,7 @@ namespace DBRepairCore
                     ret= (int)ES_DOWNGRADE.ES_EDITION_FILE_NOT_DONE;
                 }
                 Util.KillDbProc(); 
+                Directory.SetCurrentDirectory(workingDir);
                 try
                 {
                     TimeSpan span1 = (DateTime.UtcNow - digStartTime);
@@ -1373,12 +1373,14 @@ namespace DBRepairCore
                     {
                         log.Info("Exception occurs  " + e.Message);
                         log.Info("stackTrace " + e.StackTrace);
+                        Directory.SetCurrentDirectory(workingDir);
                         return (ulong)DF_GetFileStatus.DF_GFS_SEATACCESS;
                     }
                 }
                 else
                 {
                     log.Error("###Failed : QBFD working directory creation failed");
+                    Directory.SetCurrentDirectory(workingDir);
                     return (ulong)DF_GetFileStatus.DF_GFS_SEATACCESS;
                 }
 
@@ -1551,6 +1553,8 @@ namespace DBRepairCore
                     loginFlag = ValidateUserIdPassword(m_progressFunc, wCompnanyFile, userName, password);
                     if (loginFlag == (int)LS_RET_VALUES.LS_RET_PWD_INFO_CHANGED)
                     {
+                        Util.KillDbProc();
+                        Directory.SetCurrentDirectory(workingDir);
                         return (ulong)DF_GetFileStatus.DF_GFS_CWDPWDCHANGED;
                     }
                 }
@@ -2120,7 +2124,7 @@ namespace DBRepairCore
             private int m_connUserCount;
             private void GetUserCount(Object parameter)
             {
-                var parms = ((string)parameter).Split(";".ToCharArray());
+                var parms = (string[])parameter;
                 // Runs on a worker thread, so a blocked native call can be aborted by
                 // GetConnectedUserCount.
                 m_connUserCount = GetNumberOfUserConnectedInfo(parms[0], parms[1], parms[2], parms[3]);
@@ -2134,11 +2138,10 @@ namespace DBRepairCore
                 SetTerminateDbProc(m_terminatedbProc);
 
                 Thread getNumUsers = new Thread(new ParameterizedThreadStart(GetUserCount));
-                // The four values are passed as one semicolon-joined string. An IP address or port
-                // shorter than 3 characters becomes a single space, so Split always yields four
-                // parts. A server name containing ';' would shift them.
-                getNumUsers.Start(qbwFile + ";" + ((!string.IsNullOrEmpty(ipaddr) && (ipaddr.Length >= 3)) ? ipaddr : " ")
-                     + ";" + ((!string.IsNullOrEmpty(port) && (port.Length >= 3)) ? port : " ") + ";" + server);
+                // The four values are passed as one array, so a ';' in a path or name shifts
+                // nothing. An IP address or port shorter than 3 characters becomes a single space.
+                getNumUsers.Start(new string[] { qbwFile, ((!string.IsNullOrEmpty(ipaddr) && (ipaddr.Length >= 3)) ? ipaddr : " "),
+                     ((!string.IsNullOrEmpty(port) && (port.Length >= 3)) ? port : " "), server });
                 int i = 1;
                 // The wait allows up to 8 sleeps of 30 seconds, roughly 4 minutes in all. After
                 // that the database processes are killed and the worker is aborted, and the count
