@@ -167,6 +167,21 @@ namespace Tests.NetworkRepairCore
             status = repair.CheckNetworkAccessToFile();
             Assert.Equal(2, status.PortsStatus.Length);
             Assert.Contains(dbPort.ToString(), status.PortsStatus[0]);
+
+            // Only the host's address known: its ports are checked all the same.
+            repair.HostName = "";
+            repair.IPAddress = "127.0.0.1";
+            Assert.Equal(2, repair.GetPortStatusForQuickBooks().Length);
+        }
+
+        [Fact]
+        public void RepairTakesAHostWhoseNameIsPartOfThisOnesAsRemote()
+        {
+            NetworkRepair repair = new NetworkRepair();
+            repair.FileFullName = CompanyFile;
+            repair.HostName = Dns.GetHostName().Substring(1);
+            repair.RepairNetworkAccessToFile();
+            Assert.False(repair.m_isIpAddressLocal);
         }
 
         [Fact]
@@ -193,6 +208,15 @@ namespace Tests.NetworkRepairCore
             Assert.Equal(created, File.ReadAllLines(nd));
             Assert.Equal(CFFinder.cfReturnCodes.Success, finder.ReWriteNDFileWithNotification(CompanyFile, false));
             Assert.Equal(created, File.ReadAllLines(nd));
+        }
+
+        [Fact]
+        public void ScanRecordsTheNdFilesItCreatesAndReportsAMissingFolder()
+        {
+            CFFinder finder = new CFFinder();
+            finder.FindFiles(dir, CFFinder.qbFileTypes, false);
+            Assert.Equal(dir + "/co.qbw.nd", Assert.Single(finder._ndFileList));
+            Assert.Equal(CFFinder.cfReturnCodes.InvalidDirectory, finder.FindFiles(dir + "/missing", CFFinder.qbFileTypes, false));
         }
     }
 }

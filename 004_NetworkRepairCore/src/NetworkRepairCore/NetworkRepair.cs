@@ -317,9 +317,7 @@ namespace NetworkRepairCore
                                         log.Info("Machine Ip =" + this.IPAddress);
                                     }
 
-                                    // Checked as a substring, so a local name that merely contains
-                                    // HostName also counts as local.
-                                    m_isIpAddressLocal = Dns.GetHostName().Contains(this.HostName);
+                                    m_isIpAddressLocal = IsLocalMachine(this.HostName);
 
                                     if (!Util.PingHost(HostName))
                                     {
@@ -688,10 +686,13 @@ namespace NetworkRepairCore
                     m_ConnStatus.OldportNumber = m_serverPortNumber;
                     m_ConnStatus.HostingModeType = m_QBConn.m_hostingModeType;
 
-                    // Stops the monitor service before pinging the database service. On a
-                    // workstation, if the port finder still answers later, the service is stopped
-                    // again.
-                    this.m_QBConn.StopService("QBCFMonitorService");
+                    // On a workstation, stops the monitor service before pinging the database
+                    // service; if the port finder still answers later, the service is stopped
+                    // again. The host keeps it running for the workstations.
+                    if (IsWorkStation())
+                    {
+                        this.m_QBConn.StopService("QBCFMonitorService");
+                    }
                     m_ConnStatus.DBServiceReachable = this.m_QBConn.PingDBService(HostName, IPAddress, m_installDir, m_productVersion);
                     String host = HostName;
                     m_ConnStatus.HostIsReachable = this.m_QBConn.PingComputer(HostName, ref host);
@@ -823,9 +824,8 @@ namespace NetworkRepairCore
         {
             try
             {
-                // The hostName parameter is never used; this compares against this.HostName, as a
-                // substring.
-                return Dns.GetHostName().Contains(this.HostName);
+                // Compares the short name of this machine with hostName, ignoring case.
+                return Dns.GetHostName().Split('.')[0].Equals(hostName, StringComparison.OrdinalIgnoreCase);
             }
             catch (Exception )
             {
@@ -916,7 +916,7 @@ namespace NetworkRepairCore
 
         /// <summary>
         /// Runs ExtractInfoFromChosenFile for its side effects and ignores its error code, then
-        /// decides locality again by a substring match on the name.
+        /// decides locality again by the name.
         /// </summary>
         public bool isLocalFile()
         {
@@ -924,7 +924,7 @@ namespace NetworkRepairCore
 
             try
             {
-                m_isIpAddressLocal = Dns.GetHostName().Contains(this.HostName);//Added fix for Bug 85358
+                m_isIpAddressLocal = IsLocalMachine(this.HostName);//Added fix for Bug 85358
             }
             catch (Exception )
             { 
@@ -977,7 +977,7 @@ namespace NetworkRepairCore
 
                 try
                 {
-                    m_isIpAddressLocal = Dns.GetHostName().Contains(this.HostName);
+                    m_isIpAddressLocal = IsLocalMachine(this.HostName);
                 }
                 catch (Exception )
                 {

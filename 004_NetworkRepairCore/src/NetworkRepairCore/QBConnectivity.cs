@@ -246,14 +246,15 @@ namespace NetworkRepairCore
         public static List<QBInstance> m_QBInstances = new List<QBInstance>();
 
         /// <summary>
-        /// Only the first call scans services, because a non-empty m_SybaseDatabaseLists makes
-        /// later calls return at once. The status filter covers every state a service can report,
-        /// so any installed database service is considered whether or not it is running.
+        /// Only the first call after an instance is created scans services, because a non-empty
+        /// m_ServerList makes later calls return at once. The status filter covers every state a
+        /// service can report, so any installed database service is considered whether or not it
+        /// is running.
         /// </summary>
         public void GetAllQBServers()
         {
             string exePath = "";
-            if (m_SybaseDatabaseLists.Count > 0) return;
+            if (m_ServerList.Count > 0) return;
             
             try
             {
@@ -417,6 +418,7 @@ namespace NetworkRepairCore
 
             string Output = Process.StandardOutput.ReadToEnd();
             log.Info(Output);
+            Process.Close();
         }
 
         /// <summary>
@@ -467,7 +469,7 @@ namespace NetworkRepairCore
                 {
                     //get the instance path from registry only if the database is present
                     string path_value = (string)pKey.GetValue(flavor);
-                    if (path_value != null) path_value.Trim();
+                    if (path_value != null) path_value = path_value.Trim();
 
                     if (path_value != null && path_value.Length > 0)
                     {
@@ -538,6 +540,10 @@ namespace NetworkRepairCore
                 log.Error("Exception in Stop service: " + se);
                 val = false;
             }
+            finally
+            {
+                svc.Dispose();
+            }
             return val;
         }
 
@@ -565,9 +571,8 @@ namespace NetworkRepairCore
                     {
                         short version = 0;
                         // Subkey names look like "24.0". Everything before the first dot is
-                        // parsed, and names without a dot throw, which is caught by the outer
-                        // handler.
-                        if (short.TryParse(subkey.Remove(subkey.IndexOf('.')), out version))
+                        // parsed; names that do not parse are skipped.
+                        if (short.TryParse(subkey.Split('.')[0], out version))
                         {
                             log.Info("QuickBooks Id :" + version);
                             try
@@ -2588,7 +2593,7 @@ namespace NetworkRepairCore
                 {
                     try
                     {
-                        System.Net.IPHostEntry hostInfo = Dns.GetHostEntry(IpOrMachineName);
+                        System.Net.IPHostEntry hostInfo = Dns.GetHostEntry(String.IsNullOrEmpty(IpOrMachineName) ? ipAddresses : IpOrMachineName);
                         if (hostInfo != null)
                         {
                             foreach (IPAddress ip in hostInfo.AddressList)
@@ -3147,13 +3152,13 @@ namespace NetworkRepairCore
                 foreach (QBFWException prog in m_ProgApps)
                 {
                     log.Info(" Trying to add app exception in firewall for " + exePath + "\\" + prog.exeName);
-                    returnCondition = AddApplication(prog);
-                    if (returnCondition == true)
+                    if (AddApplication(prog))
                     {
                         log.Info("Application exception added succesfully to firewall! Summary :" + string.Format(appExceptionSuccess, "Application", prog.appName) + "\n");
                     }
                     else
                     {
+                        returnCondition = false;
                         summary += string.Format(appExceptionFailed, "Application", prog.appName);
                         summary += "\n";
                         log.Info("Adding Application exception to  firewall failed! Summary :" + summary);
@@ -3698,6 +3703,7 @@ namespace NetworkRepairCore
             {
                 TcpClient clientSocket = new TcpClient();
                 clientSocket.Connect(hostName, portNum);
+                clientSocket.Close();
                 return true;
             }
             catch (Exception)

@@ -218,9 +218,9 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
             if (!Directory.Exists(baseDirectory) ||
                 (di.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden)               
             {
-               // A hidden folder is skipped silently with GeneralFailure. Only a missing,
-               // non-hidden folder reports InvalidDirectory.
-               if ((di.Attributes & FileAttributes.Hidden) != FileAttributes.Hidden)
+               // A hidden folder is skipped silently with GeneralFailure. Only a missing
+               // folder reports InvalidDirectory.
+               if (!Directory.Exists(baseDirectory))
                 {
                     ret = cfReturnCodes.InvalidDirectory;
                 }
@@ -243,9 +243,8 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
 
                     foreach (string file in files)
                     {
-                        // CreateNdFile returns NdFileHasProblem when it creates a new .nd file and
-                        // NdAlreadyExists when it rewrites one, so it never returns Success and
-                        // this branch never records a file in _ndFileList.
+                        // CreateNdFile returns Success when it creates a new .nd file and
+                        // NdAlreadyExists when it rewrites one, so only new .nd files are recorded.
                         if (CreateNdFile(file) == cfReturnCodes.Success)
                         {
                             this._ndFileList.Add(file + ".nd");
@@ -316,17 +315,19 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
                 }
             }//if recurse sub folders is selected
 
-            // Every path returns GeneralFailure or InvalidDirectory, so callers can't tell a
-            // finished scan from a failed one by this value.
-            return cfReturnCodes.GeneralFailure;
+            return cfReturnCodes.Success;
         }//end FindFiles
 
         public Boolean StartScanning()
         {
-            // A Thread can only be started once. After a scan finishes, IsAlive is false again,
-            // and calling Start a second time throws ThreadStateException.
+            // A Thread can only be started once, so a finished scan gets a new thread.
             if (!this._scanThread.IsAlive)
             {
+                if (this._scanThread.ThreadState != ThreadState.Unstarted)
+                {
+                    this._scanThread = new Thread(new ThreadStart(this.FindThreadProc));
+                    this._scanThread.Name = "Scanner Thread";
+                }
                 // This is set before Start so the thread never sees the false value the
                 // constructor left behind.
                 this._ContinueScanning = true;
@@ -367,10 +368,7 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
             if (!System.IO.File.Exists(theNDFileName)) //this file doesnt exist
             {
                 //create the file and write the information needed
-                CreateNewNDFile(theNDFileName, theCompanyFileName, productVer);
-                // This code is set whether CreateNewNDFile worked or not; its own result is
-                // discarded here, unlike in the overload that takes needNotification.
-                ret = cfReturnCodes.NdFileHasProblem;
+                ret = CreateNewNDFile(theNDFileName, theCompanyFileName, productVer);
             }
             else
             {
@@ -654,6 +652,7 @@ public static void SetCompanyFilePermission(string localPath)
                         }
                         writePermissionList.Add(qbDataServiceUser);
                     }//end for every key in DBMgr
+                    qbDBMgrSubKey.Close();
                 }
 
             }
@@ -706,10 +705,9 @@ public static void SetCompanyFilePermission(string localPath)
                     tmp += "// to a company file. Do not delete this file yourself. QuickBooks may not\r\n";
                     tmp += "// operate correctly if you manually delete this file. \r\n";
                     tmp += "[NetConnect]\r\n";
-                    // Only the first address returned for the host name is used. Which one comes
-                    // first (IPv4 or IPv6, or which adapter) depends on the resolver's order, and
-                    // an empty list throws; that is caught below as GeneralFailure.
-                    tmp += "ServerIp=" + tmpIpAddress[0] + "\r\n";
+                    // The first IPv4 address returned for the host name is used, else the first
+                    // address; an empty list throws, which is caught below as GeneralFailure.
+                    tmp += "ServerIp=" + (Array.Find(tmpIpAddress, a => a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork) ?? tmpIpAddress[0]) + "\r\n";
                     // A productVer of 0 or less uses 18, so on host PC1 with productVer 22 this
                     // gives QB_PC1_22, and with no version given it gives QB_PC1_18.
                     tmp += "EngineName=QB_" + tmpComputerName + "_" + ((productVer > 0) ? productVer.ToString() : "18") + "\r\n"; //default to 18 for 2007 model
@@ -756,10 +754,7 @@ public static void SetCompanyFilePermission(string localPath)
         {
             string theNDFileName = fileName;
             theNDFileName = theNDFileName + kNDFileExt;
-            // The read-only attribute is cleared on the company file here, not on the .nd file.
-            // Opening the .nd file with FileMode.Truncate below therefore still throws if the .nd
-            // file itself is read-only.
-            Utilities.Util.RemoveReadOnyFileAttribute(fileName);
+            Utilities.Util.RemoveReadOnyFileAttribute(theNDFileName);
             ArrayList localArrayList = new ArrayList();
 
             // File.OpenText throws FileNotFoundException when the .nd file is missing; nothing in
