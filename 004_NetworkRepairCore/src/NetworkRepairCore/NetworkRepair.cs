@@ -824,8 +824,8 @@ namespace NetworkRepairCore
         {
             try
             {
-                // Compares the short name of this machine with hostName, ignoring case.
-                return Dns.GetHostName().Split('.')[0].Equals(hostName, StringComparison.OrdinalIgnoreCase);
+                // hostName is this machine's name, whole or up to a dot, in any case.
+                return (Dns.GetHostName() + ".").StartsWith(hostName + ".", StringComparison.OrdinalIgnoreCase);
             }
             catch (Exception )
             {
