@@ -63,6 +63,10 @@ namespace Utilities
                         }
                     }
                 }
+                catch (XmlException ex)
+                {
+                    Log1.Info(" exception SyncSUMConfigurationDataFromWeb----" + ex.Message + ex.StackTrace);
+                }
                 finally
                 {
                     if (reader != null)

@@ -92,7 +92,7 @@ namespace Utilities
                         {
                             log.Info("TLG file :" + tlgfilesondir);
                             DateTime dTime2 = File.GetLastWriteTime(tlgfilesondir);
-                            if ((dtCreateTime - dTime2).Days > 0)
+                            if (dtCreateTime > dTime2)
                             {
                                 dir = directory;
                             }
@@ -216,14 +216,14 @@ namespace Utilities
             {
                 if (File.Exists(file1))
                 {
-                    DateTime dTime2 = File.GetCreationTime(file1);
+                    DateTime dTime2 = File.GetCreationTime(file2);
                     if (dTime.CompareTo(dTime2) < 0)
                     {
                         strFileName = file2;
                     }
                     else
                     {
-                        strFileName = QbwFileDir;
+                        strFileName = file1;
                     }
                 }
             }
@@ -242,7 +242,7 @@ namespace Utilities
         {
             if (File.Exists(f1) && File.Exists(f2))
             {
-                if ((File.GetLastWriteTime(f1) - File.GetLastWriteTime(f2)).Days > 0)
+                if (File.GetLastWriteTime(f1) > File.GetLastWriteTime(f2))
                 {
                     return f1;
                 }

@@ -90,6 +90,32 @@ namespace Tests.DBRepairTool
         }
 
         [Fact]
+        public void StartsWithACutOffPolicyFile()
+        {
+            // The policy file as a broken download leaves it, in a data folder of this test's own.
+            string data = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_dir);
+            try
+            {
+                string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Intuit", "ExtQBFDT");
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(Path.Combine(folder, "SUMConfig.xml"), "<?xml version=\"1.0\"?><SUM><UR");
+                using (FDTScreen form = new FDTScreen())
+                {
+                    Controller controller = Get<Controller>(form, "m_controller");
+                    Assert.NotNull(controller);
+                    form.Show();
+                    Application.DoEvents();
+                    Assert.Equal(Screen.FileSelect, controller.CurrentScreen);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
+            }
+        }
+
+        [Fact]
         public void EmptySelectionShowsTheFormsError()
         {
             using (FDTScreen form = ShowScreen())

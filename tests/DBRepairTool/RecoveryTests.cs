@@ -103,7 +103,7 @@ namespace Tests.DBRepairTool
             string copy = WriteBackupCopy("#FDSTUB\nversion=34\n\nbackup data");
             DateTime written = new DateTime(2021, 3, 7, 16, 5, 0, DateTimeKind.Utc);
             File.SetLastWriteTimeUtc(copy, written);
-            DateTime shown = written + TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
+            DateTime shown = written.ToLocalTime();
             using (FDTScreen form = ShowScreen())
             {
                 Controller controller = Get<Controller>(form, "m_controller");
@@ -126,6 +126,38 @@ namespace Tests.DBRepairTool
                 Assert.Equal(m_exe, controller.GetQBWExe());
                 Assert.True(restore.Visible);
             }
+        }
+
+        /// <summary>
+        /// The backup copy found for m_file and put in its place, as the restore does.
+        /// </summary>
+        private AutoDataRecovery.ADRInvocationStatus Restore(AutoDataRecovery adr)
+        {
+            File.WriteAllText(m_file, "#FDSTUB\n\ncompany data");
+            WriteBackupCopy("#FDSTUB\nversion=34\n\nbackup data");
+            adr.FindAutoDataRecovery(m_file);
+            Assert.True(adr.CheckForADRFile());
+            return adr.RecoverCompanyFile();
+        }
+
+        [Fact]
+        public void OriginalKeptAsideGoesBackForTheUpload()
+        {
+            AutoDataRecovery adr = new AutoDataRecovery();
+            Assert.Equal(AutoDataRecovery.ADRInvocationStatus.Success, Restore(adr));
+            Assert.EndsWith("backup data", File.ReadAllText(m_file));
+
+            Assert.True(adr.GetBackOriginalFileForUpload());
+            Assert.EndsWith("company data", File.ReadAllText(m_file));
+        }
+
+        [Fact]
+        public void CompanyFileStaysWhenItCannotBeKeptAside()
+        {
+            // A file where the backup folder would go, so no backup can be made there.
+            File.WriteAllText(Path.Combine(m_dir, "BackupFile"), "");
+            Assert.Equal(AutoDataRecovery.ADRInvocationStatus.ADRCopyingError, Restore(new AutoDataRecovery()));
+            Assert.EndsWith("company data", File.ReadAllText(m_file));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.ServiceProcess;
@@ -170,6 +171,9 @@ namespace Utilities
             // Every result field is reset first, so a second search never reports copies found by
             // the previous one.
             FileFullName = fileFullName;
+            ADRFound = false;
+            FileDirectory = null;
+            FileName = null;
             // MaxValue stands for "no copy time known" until CheckForADRFile finds the copy.
             ADRCopyCreationTime = DateTime.MaxValue;
             ADRInvoked = false;
@@ -186,8 +190,7 @@ namespace Utilities
 
             try 
             {
-               // If the company file is missing, FileDirectory, FileName and ADRFound keep their
-               // earlier values.
+               // If the company file is missing, FileDirectory, FileName and ADRFound stay cleared.
                if (System.IO.File.Exists(FileFullName))
                {
                   FileInfo fileInfo = new FileInfo(FileFullName);
@@ -246,10 +249,10 @@ namespace Utilities
                          // Refresh discards any cached attributes so the write time is read fresh
                          // from disk.
                          file.Refresh();
-                         // This converts UTC to local time using today's offset. For example, with
-                         // a UTC write time of 10:00 and an offset of -05:00 the result is 05:00,
-                         // even if the write happened under a different daylight-saving offset.
-                         TimeSpan tickOffset = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
+                         // This converts UTC to local time using the offset in force at the write.
+                         // For example, with a UTC write time of 10:00 and an offset of -05:00 the
+                         // result is 05:00.
+                         TimeSpan tickOffset = TimeZone.CurrentTimeZone.GetUtcOffset(file.LastWriteTime);
                          ADRCopyCreationTime = file.LastWriteTimeUtc + tickOffset;
                          break;
                       }
@@ -268,8 +271,7 @@ namespace Utilities
 
         /// <summary>
         /// Version data is read from a backup copy, so the recovery file itself is never opened.
-        /// This returns true when the backup step fails, and false only when the backup exists but
-        /// its version cannot be read.
+        /// This returns false when the backup step fails or the backup's version cannot be read.
         /// </summary>
         public bool GetADRCopyQBVersionInfo()
         {
@@ -314,20 +316,22 @@ namespace Utilities
 
                 }
             }
+            else
+                return false;
             return true;
         }
 
         /// <summary>
-        /// The original is backed up before it is deleted. A failed backup is only logged, so the
-        /// delete and copy still go ahead. If the copy throws after the delete, the company file is
-        /// gone.
+        /// The original is backed up before it is deleted. A failed backup leaves the company file
+        /// in place and returns false.
         /// </summary>
         public bool MakeADRCopyAsMainCompanyFile()
         {
             DateTime backupTime = DateTime.Now;
             if (ADRFound)
             {
-                CreateOrgFileBakup();
+                if (!CreateOrgFileBakup())
+                    return false;
                 // Clearing the attributes lets File.Delete remove a read-only file.
                 File.SetAttributes(FileFullName, FileAttributes.Normal);
                 File.Delete(FileFullName);
@@ -399,7 +403,7 @@ namespace Utilities
         }
 
         /// <summary>
-        /// Restores the most recent plain-named backup over the recovery copy. The original is
+        /// Restores the most recent backup of the original over the recovery copy. The original is
         /// deleted before the backup is checked, so when no backup exists the method returns false
         /// and leaves no file at FileFullName.
         /// </summary>
@@ -418,12 +422,14 @@ namespace Utilities
                 File.SetAttributes(FileFullName, FileAttributes.Normal);
                 File.Delete(FileFullName); 
 
-                if (System.IO.Directory.Exists(FileDirectory + BACKUP_FOLDER))
+                // CreateOrgFileBakup writes beside the company file, which FileDirectory leaves
+                // when the recovery copy was found in another folder.
+                string backupDir = new FileInfo(FileFullName).DirectoryName + BACKUP_FOLDER;
+                if (System.IO.Directory.Exists(backupDir))
                 {
-                    // The lookup uses the bare file name, but CreateOrgFileBakup adds a date and
-                    // time to every name it writes. Only a backup stored under the plain name is
-                    // ever found here.
-                    string backupFile = FileDirectory + BACKUP_FOLDER + @"\" + FileName;
+                    // CreateOrgFileBakup adds a date and time to every name it writes; the newest
+                    // backup is the file the recovery copy replaced.
+                    string backupFile = new DirectoryInfo(backupDir).GetFiles(FileName + "_*").OrderBy(f => f.LastWriteTimeUtc).Select(f => f.FullName).LastOrDefault();
                     if (System.IO.File.Exists(backupFile))
                     {
                         File.Copy(backupFile, FileFullName);
@@ -717,9 +723,8 @@ namespace Utilities
                      if (File.Exists(tempPath))
                      {
                         DateTime dt2 = File.GetLastWriteTime(tempPath);
-                        // TimeSpan.Days truncates toward zero, so any difference under 24 hours
-                        // counts as not newer.
-                        if ((dt1 - dt2).Days > 0) 
+                        // The newer copy wins, whatever the difference.
+                        if (dt1 > dt2) 
                            fileDirTmp = directory;
                         else 
                            fileDirTmp = FileDirectory;
@@ -782,9 +787,9 @@ namespace Utilities
         }
 
         /// <summary>
-        /// Failures are only logged, so the caller keeps going without a backup.
+        /// Failures are logged and return false, so the caller does not go on without a backup.
         /// </summary>
-        private void CreateOrgFileBakup()
+        private bool CreateOrgFileBakup()
         {
             if (File.Exists(FileFullName))
             {
@@ -806,6 +811,7 @@ namespace Utilities
                         // Overwrite is allowed because two backups taken within the same second
                         // get the same name.
                         File.Copy(FileFullName, bakupFileName, true);
+                        return true;
                     }
                 }
                 catch (Exception exc)
@@ -814,6 +820,7 @@ namespace Utilities
 
                 }
             }
+            return false;
         }
         #endregion
         #region DLL imports..
