@@ -90,12 +90,15 @@ namespace Utilities
                     catch (Exception e)
                     {
                         log.Error("LaunchFileDrReadMe QB Procs: " + e.ToString());
-                        // A failure on one process skips to the next one of the same name; after
-                        // the first success the break leaves that name's list.
+                        // A failure on one process skips to the next one of the same name; without
+                        // stop the first success leaves that name's list, with it each one is killed.
                         continue;
                     }
-                    break;
+                    if (!stop)
+                        break;
                 }
+                foreach (Process r1 in r)
+                    r1.Dispose();
             }
             // With stop false nothing is killed, so callers use this as a plain "is the helper
             // running" check.
@@ -246,9 +249,9 @@ namespace Utilities
                               ret = "LunchDef";
                               log.Info("LaunchFileDrReadMe QB Procs:GetAndOpenFileDiag() input" + ret);
                           }
-                          // A reply containing Cancel or N/A means no file was chosen, and the
-                          // result is empty rather than the default.
-                          if (ret.Contains("Cancel") || ret.Contains("N/A"))
+                          // A reply of Cancel or N/A means no file was chosen, and the result is
+                          // empty rather than the default.
+                          if (ret == "Cancel" || ret == "N/A")
                           {
                               ret = string.Empty;
                           }
@@ -357,15 +360,21 @@ namespace Utilities
                 // up to one second before deciding to wait again.
                 isRunning = StopClient(false);
 
+                // A helper that went away leaves the pipe broken; it takes a disconnect before the
+                // pipe can wait for the next one.
+                if (isClientConnected && !pipeServerRW.IsConnected)
+                    pipeServerRW.Disconnect();
                 isClientConnected = pipeServerRW.IsConnected;
                 if ((serConnThrad != null) && serConnThrad.IsAlive)
                     serConnThrad.Join(1000);
 
                 if (StopClient(false) && (isClientConnected == false))
                 {
-                    // This wait blocks until a client connects if the helper runs but has not
-                    // connected yet.
-                    WaitForClinet();
+                    // The wait runs on the connection thread, one at a time, and ends here after
+                    // about 20 seconds if the helper runs but does not connect.
+                    if ((serConnThrad == null) || !serConnThrad.IsAlive)
+                        StartClientConnThread();
+                    CheckAndWaitForClient();
                 }
 
                 isRunning = (StopClient(false) && pipeServerRW.IsConnected);

@@ -94,10 +94,9 @@ namespace Utilities{
                             foreach (string vname in skey.GetValueNames())
                             {
                                 // Values are "path|more"; only the text before the first '|' is
-                                // kept. A non-string value makes the cast fail and skips the rest
-                                // of that user's key.
-                                string val = (string)skey.GetValue(vname);
-                                if (val.IndexOf(fname, 0, StringComparison.CurrentCultureIgnoreCase) >= 0)
+                                // kept. A value that is not a string is passed over.
+                                string val = skey.GetValue(vname) as string;
+                                if (val != null && val.IndexOf(fname, 0, StringComparison.CurrentCultureIgnoreCase) >= 0)
                                 {
                                     char[] delimiterChars = { '|' };
 

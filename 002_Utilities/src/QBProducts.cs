@@ -194,6 +194,7 @@ namespace Utilities
                     if (rk1 != null)
                     {
                         string strExePath = (string)rk1.GetValue(flavor);
+                        rk1.Close();
                         if (strExePath != null)
                             strExePath = strExePath.Trim();
 
