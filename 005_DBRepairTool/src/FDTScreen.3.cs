@@ -394,13 +394,14 @@ namespace DBRepairTool
             NetworkResultForFirewallPortOpenStatus.ForeColor = Color.Green;
 
             // The "Here's what we found" title is added only when the combined file-and-network
-            // option is off.
+            // option is off; with it on, a file diagnosis that did not succeed adds the note on
+            // restoring the backup instead.
             if (!m_controller.m_bOptionFileAndNetwork)
             {
                 NetworkResultSummaryTitle.Text = strResultHeading;
                 networkResultPanelflowLayoutPanel.Controls.Add(NetworkResultSummaryTitle);
             }
-            else if (this.TopLabel.Text != TOP_TEXT_SUCCESS && !m_controller.m_bOptionFileAndNetwork)
+            else if (this.TopLabel.Text != TOP_TEXT_SUCCESS)
             {
                 NetworkResultSummaryTitle.Font = new System.Drawing.Font("Tahoma", 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
                 NetworkResultSummaryTitle.Text = "Note: Be sure to run File Doctor again after restoring your backup";

@@ -77,9 +77,8 @@ namespace DBRepairTool
                     }
                     else
                     {
-                        // If NetworkCheckStatus is null this line throws, because the null check
-                        // above only guards the if branch.
-                        m_controller.NetworkCheckStatus.IsCompanyFileFolderShared = false;
+                        if (m_controller.NetworkCheckStatus != null)
+                            m_controller.NetworkCheckStatus.IsCompanyFileFolderShared = false;
                         m_controller_TrackDataEvent();
                     }
                 }

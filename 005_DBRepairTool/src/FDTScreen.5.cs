@@ -769,10 +769,11 @@ namespace DBRepairTool
         {
             ComboBox cmb = (ComboBox)sender;
             e.DrawBackground(); //fill background
-            // Text is drawn 2 px in from the item's top-left corner.
-            e.Graphics.DrawString(cmb.Items[e.Index].ToString(), cmb.Font, System.Drawing.Brushes.Black,
-                new System.Drawing.RectangleF(e.Bounds.X + 2, e.Bounds.Y +
-                    2, e.Bounds.Width, e.Bounds.Height));
+            // Text is drawn 2 px in from the item's top-left corner; index -1 (no item) has none.
+            if (e.Index >= 0)
+                e.Graphics.DrawString(cmb.Items[e.Index].ToString(), cmb.Font, System.Drawing.Brushes.Black,
+                    new System.Drawing.RectangleF(e.Bounds.X + 2, e.Bounds.Y +
+                        2, e.Bounds.Width, e.Bounds.Height));
             e.DrawFocusRectangle();//focus rectangle around selected text
         }
         private void FielinkLabe_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -796,9 +797,9 @@ namespace DBRepairTool
                 && m_controller.m_DBCore.IsUserAsEvaluatedAdminPermision && m_controller.m_DBCore.isWin10OS)
             {
                 // On Windows 10 with evaluated admin permission, the network form of the path is
-                // checked and used, and the combo text is kept as the original path.
+                // checked and used, and the chosen file's full path is kept as the original path.
                 qbwfilePath = m_controller.m_DBCore.GetNWFilePath(qbwfilePath);
-                m_controller.orgCompanyFileFullPath = CompanyFileComboBox.Text;
+                m_controller.orgCompanyFileFullPath = GetSeletedFile_ComboBox();
                 log.Info("WIN10 UNC NAME : " + qbwfilePath);
             }
 

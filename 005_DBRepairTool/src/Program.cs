@@ -359,8 +359,13 @@ namespace DBRepairTool
         {
             try
             {
+                // A failed or cancelled download leaves no installer to start.
+                if (e.Error != null || e.Cancelled)
+                {
+                    log.Info(e.Cancelled ? "Download cancelled" : e.Error.Message);
+                }
                 // On windows vista or higher windows operating systems
-                if (Utilities.Util.IsOSVistaOrHighierVersion() && Utilities.Util.isUacTurnedOn())
+                else if (Utilities.Util.IsOSVistaOrHighierVersion() && Utilities.Util.isUacTurnedOn())
                 {
                     var fileDiagProcess = new Process();
                     String file = downloadFileDiagSetupFilePath;
@@ -388,6 +393,7 @@ namespace DBRepairTool
             catch (Exception ex)
             {
                 log.Info(ex.Message);
+                downloadCompleted = true;
             }
         }
         #endregion

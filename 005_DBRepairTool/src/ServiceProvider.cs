@@ -154,8 +154,15 @@ namespace DBRepairTool
                     m_GetEmailOTPRespObj = new GetEmailOTPResponse();
                     JavaScriptSerializer json_serializer = new JavaScriptSerializer();
                     // Parsed before the status is checked, because the error branch also reads
-                    // errorCode and message from the body.
-                    m_GetEmailOTPRespObj = json_serializer.Deserialize<GetEmailOTPResponse>(jsonResponse);
+                    // errorCode and message from the body. An empty or non-JSON body keeps the
+                    // empty reply above, so a failed call ends on the bad-request code.
+                    try
+                    {
+                        m_GetEmailOTPRespObj = json_serializer.Deserialize<GetEmailOTPResponse>(jsonResponse) ?? m_GetEmailOTPRespObj;
+                    }
+                    catch (Exception)
+                    {
+                    }
 
                     if (httpResponseStatusCode.Equals(HttpStatusCode.OK))
                     {

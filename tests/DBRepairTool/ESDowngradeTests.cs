@@ -41,7 +41,8 @@ namespace Tests.DBRepairTool
 
         public void Dispose()
         {
-            m_service.Kill();
+            if (!m_service.HasExited)
+                m_service.Kill();
             m_service.WaitForExit();
             Directory.SetCurrentDirectory(m_cwd);
             Directory.Delete(m_dir, true);
@@ -103,6 +104,23 @@ namespace Tests.DBRepairTool
                 Assert.Equal(ServiceProvider.ESDOWNGRADE_OTP_INVALID, controller.ESDowngradeEmailOTPServiceValidationErrorCode);
                 Assert.Equal("Invalid OTP", FDTScreenTests.Get<Label>(form, "ESDowngradeOTPError").Text);
                 Assert.Equal("", FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingOTPText").Text);
+            }
+        }
+
+        [Fact]
+        public void ServiceThatDoesNotAnswerEndsOnTheFailureWithTheBadRequestCode()
+        {
+            m_service.Kill();
+            m_service.WaitForExit();
+            using (FDTScreen form = FDTScreenTests.ShowScreen())
+            {
+                Controller controller = FDTScreenTests.Get<Controller>(form, "m_controller");
+                controller.NotifyUserAction(UserAction.DoESDowngradeOperation);
+                FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingEmailText").Text = "owner@example.com";
+                FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingOTPText").Text = Code;
+                FDTScreenTests.Click(form, "DiagnoseButton");
+                FDTScreenTests.WaitFor(controller, Screen.ESDowngradeFailureScreen, 30);
+                Assert.Equal(ServiceProvider.ESDOWNGRADEE_HTTP_BAD_REQUEST, controller.ESDowngradeEmailOTPServiceValidationErrorCode);
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -104,6 +105,42 @@ namespace Tests.DBRepairTool
                 Assert.Equal(shared, controller.NetworkCheckStatus.IsCompanyFileFolderShared);
                 Assert.Equal(shared ? "1" : "0", controller.m_tracker.GetKeyValueFromSplunkDictionary("FolderShared"));
                 Assert.Equal(!shared, FDTScreenTests.Get<List<string>>(form, "m_NetworkResultDispParams").Contains("* Folder containing company file is not shared."));
+            }
+        }
+
+        /// <summary>
+        /// Next on the sharing question before any check has given a status goes on to the result.
+        /// </summary>
+        [Fact]
+        public void SharingQuestionWithoutAStatusGoesOnToTheResult()
+        {
+            using (FDTScreen form = FDTScreenTests.ShowScreen())
+            {
+                Controller controller = FDTScreenTests.Get<Controller>(form, "m_controller");
+                controller.m_bNDTResultOnly = true;
+                typeof(FDTScreen).GetMethod("SetScreen", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { Screen.SharingFolders });
+                Assert.Null(controller.NetworkCheckStatus);
+                FDTScreenTests.Click(form, "CancelBtn");
+                FDTScreenTests.WaitFor(controller, Screen.NDTOnlyResult);
+            }
+        }
+
+        /// <summary>
+        /// The network part of a file-and-network result after a file repair that failed notes
+        /// that the tool is run again after restoring the backup.
+        /// </summary>
+        [Fact]
+        public void FileAndNetworkResultAfterAFailedRepairNotesTheBackup()
+        {
+            using (FDTScreen form = FDTScreenTests.ShowScreen())
+            {
+                Controller controller = FDTScreenTests.Get<Controller>(form, "m_controller");
+                Assert.True(controller.m_bOptionFileAndNetwork);
+                FDTScreenTests.Get<Label>(form, "TopLabel").Text = "Diagnosis";
+                typeof(FDTScreen).GetMethod("ResizeAndSetNetworkResultWidgest", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { 0 });
+                Label title = FDTScreenTests.Get<Label>(form, "NetworkResultSummaryTitle");
+                Assert.Equal("Note: Be sure to run File Doctor again after restoring your backup", title.Text);
+                Assert.Contains(title, FDTScreenTests.Get<FlowLayoutPanel>(form, "networkResultPanelflowLayoutPanel").Controls.Cast<Control>());
             }
         }
 

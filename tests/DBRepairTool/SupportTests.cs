@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -96,6 +97,36 @@ namespace Tests.DBRepairTool
                 Assert.Single(runEvents);
                 Assert.Contains("CareAgent=1", runEvents[0]);
                 Assert.Contains("Result=" + controller.m_tracker.Result, runEvents[0]);
+            }
+        }
+
+        [Fact]
+        public void EndOfTheInstallerDownloadStartsOnlyAnArrivedInstallerAndEndsTheWait()
+        {
+            Type program = typeof(FDTScreen).Assembly.GetType("DBRepairTool.Program");
+            BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+            MethodInfo completed = program.GetMethod("Completed", statics);
+            FieldInfo done = program.GetField("downloadCompleted", statics);
+            string installer = Path.Combine(m_dir, "QBFileDoctor.exe");
+            string record = Path.Combine(m_dir, "started.txt");
+            program.GetField("downloadFileDiagSetupFilePath", statics).SetValue(null, installer);
+            try
+            {
+                // Downloaded, but gone before it starts.
+                completed.Invoke(null, new object[] { null, new AsyncCompletedEventArgs(null, false, null) });
+                Assert.True((bool)done.GetValue(null));
+
+                done.SetValue(null, false);
+                File.WriteAllText(installer, "#!/bin/sh\necho started > '" + record + "'\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + installer).WaitForExit();
+                completed.Invoke(null, new object[] { null, new AsyncCompletedEventArgs(new System.Net.WebException("connection reset"), false, null) });
+                Assert.True((bool)done.GetValue(null));
+                System.Threading.Thread.Sleep(2000);
+                Assert.False(File.Exists(record));
+            }
+            finally
+            {
+                done.SetValue(null, false);
             }
         }
 

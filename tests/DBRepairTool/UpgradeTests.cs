@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -51,6 +52,19 @@ namespace Tests.DBRepairTool
                 key.SetValue("Path", program);
             }
             return program;
+        }
+
+        [Fact]
+        public void VersionListDrawsWithNoItemSelected()
+        {
+            using (FDTScreen form = FDTScreenTests.ShowScreen())
+            using (Bitmap bitmap = new Bitmap(100, 20))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                ComboBox versions = FDTScreenTests.Get<ComboBox>(form, "MulitiQBComboBox");
+                typeof(FDTScreen).GetMethod("comboBox2_DrawItem", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { versions, new DrawItemEventArgs(graphics, versions.Font, new Rectangle(0, 0, 100, 20), -1, DrawItemState.None) });
+            }
         }
 
         [Fact]
