@@ -289,14 +289,18 @@ namespace DBRepairTool
             binf.lpszTitle = "Please Select Machine:";
             // Restricts the dialog to selecting computers.
             binf.ulFlags = (int)(BrowseForFolderOptions.BIF_BROWSEFORCOMPUTER);
-            binf.pszDisplayName = ""; /* fill with empty string just to be clean */
+            binf.pszDisplayName = pInBuffer; /* the buffer the chosen machine's name is written to */
+            System.Runtime.InteropServices.Marshal.WriteByte(pInBuffer, 0); /* fill with empty string just to be clean */
             IntPtr pIDL = SHBrowseForFolder(binf);
+            string displayName = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(pInBuffer);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(pInBuffer);
+            System.Runtime.InteropServices.Marshal.FreeCoTaskMem(pIDL);
+            System.Runtime.InteropServices.Marshal.FreeCoTaskMem(networkPIDL);
             // A non-zero PIDL means a machine was chosen; pszDisplayName then holds its name.
             if (pIDL != (IntPtr)0)
             {
                 /* pszDisplayName holds the selected machine name if SHBrowseForFolder returns success */
-                return binf.pszDisplayName;
+                return displayName;
             }
             return null;
         }

@@ -47,8 +47,7 @@ namespace DBRepairTool
         {
             public IntPtr hwndOwner;
             public IntPtr pidlRoot;
-            [MarshalAs(UnmanagedType.LPStr)]
-            public string pszDisplayName;
+            public IntPtr pszDisplayName;
             [MarshalAs(UnmanagedType.LPStr)]
             public string lpszTitle;
             public int ulFlags;
