@@ -36,7 +36,7 @@ namespace DBRepairTool
             specialActionScreenList.Add(Screen.ProblemFixed);
             specialActionScreenList.Add(Screen.Login);
             specialActionScreenList.Add(Screen.LoginWithMessage);
-            m_fdtHotKeyScreenMap.Add(Keys.U | Keys.Control, specialActionScreenList);
+            m_fdtHotKeyScreenMap.Add(Keys.S | Keys.Control, specialActionScreenList);
             specialActionScreenList = new List<Screen>();
             specialActionScreenList.Add(Screen.FileSelect);
             specialActionScreenList.Add(Screen.FileSelectWithMessage);

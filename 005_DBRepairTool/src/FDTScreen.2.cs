@@ -583,9 +583,8 @@ namespace DBRepairTool
                         int maxProductNameLenIndex = 0; // to compute the combo box max width
                         List<QBProducts.InstalledProductElement> installedQBProducts = m_controller.m_qbProducts.InstalledQBProductsList;
                         // Sorts newest first by version rounded to one decimal. Unreadable
-                        // versions count as 0 and sort last. The comparer returns -1 for equal
-                        // values too, so the order of entries with the same version is not
-                        // defined. The sort changes the controller's list in place.
+                        // versions count as 0 and sort last. The sort changes the controller's
+                        // list in place.
                         installedQBProducts.Sort((QBProducts.InstalledProductElement e1, QBProducts.InstalledProductElement e2) =>
                         {
                             try
@@ -598,7 +597,7 @@ namespace DBRepairTool
                                 dec2 = decimal.Round(dec2, 1);
                                 if (dec1 < dec2)
                                     return 1;
-                                else if (dec1 >= dec2)
+                                else if (dec1 > dec2)
                                     return -1;
                                 else 
                                     return 0;

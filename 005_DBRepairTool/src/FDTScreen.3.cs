@@ -301,7 +301,8 @@ namespace DBRepairTool
             Size sz;
             // MeasureString returns a SizeF, and ToSize truncates it to whole pixels. Every height
             // and width below is based on these truncated values.
-            sz = Graphics.FromHwnd(handle).MeasureString(text, f).ToSize();
+            using (Graphics g = Graphics.FromHwnd(handle))
+                sz = g.MeasureString(text, f).ToSize();
             return sz;
         }
 

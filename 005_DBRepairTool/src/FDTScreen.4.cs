@@ -450,9 +450,8 @@ namespace DBRepairTool
             // trying to log in.
             if (UserNameText.Text.Trim().Length > 0)
             {
-                // The password is trimmed as well, so a password with leading or trailing spaces
-                // is sent without them.
-                Utilities.LoginInfo li = new Utilities.LoginInfo(UserNameText.Text.Trim(), PasswordText.Text.Trim());
+                // The password is sent as typed, with any leading or trailing spaces.
+                Utilities.LoginInfo li = new Utilities.LoginInfo(UserNameText.Text.Trim(), PasswordText.Text);
 
                 // Only whether a password was given is tracked, never its value.
                 if(string.IsNullOrEmpty(li.Password) || li.Password.Length <= 0 )

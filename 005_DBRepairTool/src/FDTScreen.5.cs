@@ -19,7 +19,7 @@ namespace DBRepairTool
         /// <summary>
         /// Fills the company-file combo from the string values under QbSubKey in the current user's
         /// registry. Each value is "path|…", and only the text before the first '|' is used. At
-        /// most 10 files are listed on the direct branch, and paths already in qbwFileList are
+        /// most 10 files are listed, and paths already in qbwFileList are
         /// skipped. Errors are logged, never thrown.
         /// </summary>
         private void ReadQBWFileList()
@@ -56,6 +56,8 @@ namespace DBRepairTool
                                 qbwFilePath = data.Substring(0, index);
                                 log.Info(qbwFilePath);
                             }
+                            else
+                                qbwFilePath = null;
                             if (!string.IsNullOrEmpty(qbwFilePath))
                             {
                                 bool qbExtn = false;
@@ -98,15 +100,15 @@ namespace DBRepairTool
                                     }
                                     continue;
                                 }
-                                else if (m_controller.m_DBCore.IsUserAsEvaluatedAdminPermision && m_controller.m_DBCore.isWin10OS && m_controller.m_DBCore.GetFileNWStatus(qbwFilePath))
+                                else if (qbExtn && CompanyFileComboBox.Items.Count < 10 && m_controller.m_DBCore.IsUserAsEvaluatedAdminPermision && m_controller.m_DBCore.isWin10OS && m_controller.m_DBCore.GetFileNWStatus(qbwFilePath))
                                 {
                                     try
                                     {
-                                        // Reached when a path failed the extension, count or
-                                        // existence test, the user has evaluated admin permission
-                                        // on Windows 10, and the core reports the file as a
-                                        // network file. The translated path is listed instead, if
-                                        // that file exists.
+                                        // Reached when a company file with room in the list
+                                        // failed the existence test, the user has evaluated admin
+                                        // permission on Windows 10, and the core reports the file
+                                        // as a network file. The translated path is listed
+                                        // instead, if that file exists.
                                         string up = m_controller.m_DBCore.GetNWFilePath(qbwFilePath);
                                         if (File.Exists(up) && FileExistInQBWFileList(up) == -1)
                                         {

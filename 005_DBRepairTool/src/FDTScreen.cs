@@ -728,9 +728,10 @@ namespace DBRepairTool
                 // The network-only branch calls SetScreen straight from the tracking thread, with
                 // no InvokeRequired check at this point.
                 SetScreen(Screen.NDTOnlyResult);
-                // Clears the wait cursor that was shown while tracking ran. The other branch
-                // leaves this to DoShowDiagnosisScreen or to later code.
-                Application.UseWaitCursor = false;
+                // Clears the wait cursor that was shown while tracking ran, on the UI thread after
+                // the screen change. The other branch leaves this to DoShowDiagnosisScreen or to
+                // later code.
+                this.BeginInvoke((MethodInvoker)delegate { Application.UseWaitCursor = false; });
             }
           
         }

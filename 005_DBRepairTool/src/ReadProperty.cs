@@ -64,14 +64,17 @@ namespace DBRepairTool
                     {
                         // Read the content.
                         string responseFromServer = reader.ReadToEnd().ToString();
-                        WebBrowser webBrowser = new WebBrowser();
-                        webBrowser.ScriptErrorsSuppressed = true;
-                        webBrowser.DocumentText = responseFromServer.ToString();
-                        webBrowser.Document.OpenNew(true);
-                        webBrowser.Document.Write(responseFromServer.ToString());
-                        webBrowser.Refresh();
-                        //getting value from webpage
-                        string webbrowserValue = webBrowser.Document.GetElementById("qbfdtversion").GetAttribute("stage");
+                        string webbrowserValue;
+                        using (WebBrowser webBrowser = new WebBrowser())
+                        {
+                            webBrowser.ScriptErrorsSuppressed = true;
+                            webBrowser.DocumentText = responseFromServer.ToString();
+                            webBrowser.Document.OpenNew(true);
+                            webBrowser.Document.Write(responseFromServer.ToString());
+                            webBrowser.Refresh();
+                            //getting value from webpage
+                            webbrowserValue = webBrowser.Document.GetElementById("qbfdtversion").GetAttribute("stage");
+                        }
                         //setting value to CmdArguments instance
                         Utilities.CmdArguments.mergeAdrTlgFlag = (CmdArguments.MergeAdrTlgStage)Enum.Parse(typeof(CmdArguments.MergeAdrTlgStage), webbrowserValue);
                         if (Utilities.CmdArguments.mergeAdrTlgFlag < CmdArguments.MergeAdrTlgStage.release || Utilities.CmdArguments.mergeAdrTlgFlag > CmdArguments.MergeAdrTlgStage.preview)

@@ -403,8 +403,9 @@ namespace DBRepairTool
             {
                 if (response != null)
                 {
-                    // Only overrides the BadRequest default when a response was actually obtained.
-                    httpErrorStatusCode = httpResponseStatusCode;
+                    // Only overrides the BadRequest default when a response was actually obtained,
+                    // with its own status even when reading its body failed.
+                    httpErrorStatusCode = ((HttpWebResponse)response).StatusCode;
                 }
                 if (response != null)
                 {
