@@ -19,7 +19,7 @@ namespace DBRepairTool
         /// <summary>
         /// Fills the company-file combo from the string values under QbSubKey in the current user's
         /// registry. Each value is "path|…", and only the text before the first '|' is used. At
-        /// most 10 files are listed on the direct branch, and paths already in qbwFileList are
+        /// most 10 files are listed, and paths already in qbwFileList are
         /// skipped. Errors are logged, never thrown.
         /// </summary>
         private void ReadQBWFileList()
@@ -56,6 +56,8 @@ namespace DBRepairTool
                                 qbwFilePath = data.Substring(0, index);
                                 log.Info(qbwFilePath);
                             }
+                            else
+                                qbwFilePath = null;
                             if (!string.IsNullOrEmpty(qbwFilePath))
                             {
                                 bool qbExtn = false;
@@ -98,15 +100,15 @@ namespace DBRepairTool
                                     }
                                     continue;
                                 }
-                                else if (m_controller.m_DBCore.IsUserAsEvaluatedAdminPermision && m_controller.m_DBCore.isWin10OS && m_controller.m_DBCore.GetFileNWStatus(qbwFilePath))
+                                else if (qbExtn && CompanyFileComboBox.Items.Count < 10 && m_controller.m_DBCore.IsUserAsEvaluatedAdminPermision && m_controller.m_DBCore.isWin10OS && m_controller.m_DBCore.GetFileNWStatus(qbwFilePath))
                                 {
                                     try
                                     {
-                                        // Reached when a path failed the extension, count or
-                                        // existence test, the user has evaluated admin permission
-                                        // on Windows 10, and the core reports the file as a
-                                        // network file. The translated path is listed instead, if
-                                        // that file exists.
+                                        // Reached when a company file with room in the list
+                                        // failed the existence test, the user has evaluated admin
+                                        // permission on Windows 10, and the core reports the file
+                                        // as a network file. The translated path is listed
+                                        // instead, if that file exists.
                                         string up = m_controller.m_DBCore.GetNWFilePath(qbwFilePath);
                                         if (File.Exists(up) && FileExistInQBWFileList(up) == -1)
                                         {
@@ -289,14 +291,18 @@ namespace DBRepairTool
             binf.lpszTitle = "Please Select Machine:";
             // Restricts the dialog to selecting computers.
             binf.ulFlags = (int)(BrowseForFolderOptions.BIF_BROWSEFORCOMPUTER);
-            binf.pszDisplayName = ""; /* fill with empty string just to be clean */
+            binf.pszDisplayName = pInBuffer; /* the buffer the chosen machine's name is written to */
+            System.Runtime.InteropServices.Marshal.WriteByte(pInBuffer, 0); /* fill with empty string just to be clean */
             IntPtr pIDL = SHBrowseForFolder(binf);
+            string displayName = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(pInBuffer);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(pInBuffer);
+            System.Runtime.InteropServices.Marshal.FreeCoTaskMem(pIDL);
+            System.Runtime.InteropServices.Marshal.FreeCoTaskMem(networkPIDL);
             // A non-zero PIDL means a machine was chosen; pszDisplayName then holds its name.
             if (pIDL != (IntPtr)0)
             {
                 /* pszDisplayName holds the selected machine name if SHBrowseForFolder returns success */
-                return binf.pszDisplayName;
+                return displayName;
             }
             return null;
         }
@@ -769,10 +775,11 @@ namespace DBRepairTool
         {
             ComboBox cmb = (ComboBox)sender;
             e.DrawBackground(); //fill background
-            // Text is drawn 2 px in from the item's top-left corner.
-            e.Graphics.DrawString(cmb.Items[e.Index].ToString(), cmb.Font, System.Drawing.Brushes.Black,
-                new System.Drawing.RectangleF(e.Bounds.X + 2, e.Bounds.Y +
-                    2, e.Bounds.Width, e.Bounds.Height));
+            // Text is drawn 2 px in from the item's top-left corner; index -1 (no item) has none.
+            if (e.Index >= 0)
+                e.Graphics.DrawString(cmb.Items[e.Index].ToString(), cmb.Font, System.Drawing.Brushes.Black,
+                    new System.Drawing.RectangleF(e.Bounds.X + 2, e.Bounds.Y +
+                        2, e.Bounds.Width, e.Bounds.Height));
             e.DrawFocusRectangle();//focus rectangle around selected text
         }
         private void FielinkLabe_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -796,9 +803,9 @@ namespace DBRepairTool
                 && m_controller.m_DBCore.IsUserAsEvaluatedAdminPermision && m_controller.m_DBCore.isWin10OS)
             {
                 // On Windows 10 with evaluated admin permission, the network form of the path is
-                // checked and used, and the combo text is kept as the original path.
+                // checked and used, and the chosen file's full path is kept as the original path.
                 qbwfilePath = m_controller.m_DBCore.GetNWFilePath(qbwfilePath);
-                m_controller.orgCompanyFileFullPath = CompanyFileComboBox.Text;
+                m_controller.orgCompanyFileFullPath = GetSeletedFile_ComboBox();
                 log.Info("WIN10 UNC NAME : " + qbwfilePath);
             }
 
