@@ -204,7 +204,7 @@ namespace LaunchFileDrReadMe
         public Program()
         {
             // Impersonation level lets the pipe server act with this client's identity.
-            pipeClientRW = new NamedPipeClientStream("\\\\.\\pipe", "FDNamedPipeWR", PipeDirection.InOut, PipeOptions.WriteThrough, System.Security.Principal.TokenImpersonationLevel.Impersonation);
+            pipeClientRW = new NamedPipeClientStream(".", "FDNamedPipeWR", PipeDirection.InOut, PipeOptions.WriteThrough, System.Security.Principal.TokenImpersonationLevel.Impersonation);
         }
         private int GetUncPathFromLocalPath(string localPath, StringBuilder uncPath)
         {

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Configuration.Install;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Pipes;
 using System.Reflection;
 using LaunchFileDrReadMe;
 using Xunit;
@@ -44,6 +45,20 @@ namespace Tests.LaunchFileDrReadMe
                 Environment.SetEnvironmentVariable("PATH", path);
                 Directory.SetCurrentDirectory(cwd);
                 Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void HelperClientConnectsToThePipeServerOnThisComputer()
+        {
+            object client = Activator.CreateInstance(typeof(Installer1).Assembly.GetType("LaunchFileDrReadMe.Program"), true);
+            using (NamedPipeServerStream server = new NamedPipeServerStream("FDNamedPipeWR", PipeDirection.InOut))
+            {
+                IAsyncResult waiting = server.BeginWaitForConnection(null, null);
+                client.GetType().GetMethod("ConnectToServer").Invoke(client, null);
+                server.EndWaitForConnection(waiting);
+                Assert.True(server.IsConnected);
+                client.GetType().GetMethod("DissConnect").Invoke(client, null);
             }
         }
     }
