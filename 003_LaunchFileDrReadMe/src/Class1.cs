@@ -173,15 +173,17 @@ namespace LaunchFileDrReadMe
                     t.IsBackground = false;
                 }
                 // Only the first dialog request in the process takes this branch, because
-                // firstTime is static. If Abort throws and the thread is already dead, the loop
-                // builds a fresh state and thread and starts again. Every later call skips
-                // straight to Join.
+                // firstTime is static. Once the aborted thread has ended, or if Abort throws and
+                // the thread is already dead, the loop builds a fresh state and thread and starts
+                // again. Every later call skips straight to Join.
                 if (firstTime == 0)
                 {
                     try
                     {
                         t.Abort();
+                        t.Join();
                         firstTime = 1;
+                        continue;
                     }
                     catch (Exception ex)
                     {

@@ -4,7 +4,10 @@ using System.Configuration.Install;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Pipes;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using LaunchFileDrReadMe;
 using Xunit;
 
@@ -60,6 +63,31 @@ namespace Tests.LaunchFileDrReadMe
                 Assert.True(server.IsConnected);
                 client.GetType().GetMethod("DissConnect").Invoke(client, null);
             }
+        }
+
+        [Fact]
+        public void FirstFileDialogRequestShowsThePicker()
+        {
+            object client = Activator.CreateInstance(typeof(Installer1).Assembly.GetType("LaunchFileDrReadMe.Program"), true);
+            MethodInfo show = client.GetType().GetMethod("STAShowDialog", BindingFlags.NonPublic | BindingFlags.Instance);
+            DialogResult result = DialogResult.OK;
+            // Mono posts the UI calls of every later form through one control, made on the first
+            // thread that makes a control: this one, not the dialog's, which ends.
+            new Control().CreateControl();
+            Thread request = new Thread(() => result = (DialogResult)show.Invoke(client, new object[] { new OpenFileDialog(), IntPtr.Zero })) { IsBackground = true };
+            request.Start();
+
+            // The user cancels the picker once it shows.
+            Form picker = null;
+            for (int i = 0; i < 100 && picker == null && request.IsAlive; i++)
+            {
+                Thread.Sleep(100);
+                picker = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible);
+            }
+            if (picker != null)
+                picker.Invoke((MethodInvoker)picker.Close);
+            Assert.True(request.Join(10000));
+            Assert.Equal(DialogResult.Cancel, result);
         }
     }
 }
