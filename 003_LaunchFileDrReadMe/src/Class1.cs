@@ -120,7 +120,7 @@ namespace LaunchFileDrReadMe
         static extern IntPtr SetFocus(IntPtr hWnd);
         [DllImport("User32.dll")]
         static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
-        [DllImport("mpr.dll")]
+        [DllImport("mpr.dll", CharSet = CharSet.Auto)]
         private static extern int WNetGetUniversalName(String lpLocalPath, Int32 dwInfoLevel, ref UNIVERSAL_NAME_INFO lpBuffer, ref Int32 lpBufferSize);
         [DllImport("mpr.dll")]
         private static extern int WNetAddConnection2A(ref structNetResource pstNetRes, string psPassword, string psUsername, int piFlags);
