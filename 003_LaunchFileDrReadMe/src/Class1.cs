@@ -81,7 +81,7 @@ namespace LaunchFileDrReadMe
         {
             var logLocalVar = new QBFDLogger(MethodBase.GetCurrentMethod().DeclaringType);
             logLocalVar.Info("###inside ThreadProcShowDialog");
-            result = dialog.ShowDialog();
+            result = dialog.ShowDialog(FDWin32Handle);
             logLocalVar.Info("###exist ThreadProcShowDialog = " + (result.ToString()));
         }
     }
