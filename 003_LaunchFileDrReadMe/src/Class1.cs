@@ -81,7 +81,7 @@ namespace LaunchFileDrReadMe
         {
             var logLocalVar = new QBFDLogger(MethodBase.GetCurrentMethod().DeclaringType);
             logLocalVar.Info("###inside ThreadProcShowDialog");
-            result = dialog.ShowDialog();
+            result = dialog.ShowDialog(FDWin32Handle);
             logLocalVar.Info("###exist ThreadProcShowDialog = " + (result.ToString()));
         }
     }
@@ -120,7 +120,7 @@ namespace LaunchFileDrReadMe
         static extern IntPtr SetFocus(IntPtr hWnd);
         [DllImport("User32.dll")]
         static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
-        [DllImport("mpr.dll")]
+        [DllImport("mpr.dll", CharSet = CharSet.Auto)]
         private static extern int WNetGetUniversalName(String lpLocalPath, Int32 dwInfoLevel, ref UNIVERSAL_NAME_INFO lpBuffer, ref Int32 lpBufferSize);
         [DllImport("mpr.dll")]
         private static extern int WNetAddConnection2A(ref structNetResource pstNetRes, string psPassword, string psUsername, int piFlags);
@@ -173,15 +173,17 @@ namespace LaunchFileDrReadMe
                     t.IsBackground = false;
                 }
                 // Only the first dialog request in the process takes this branch, because
-                // firstTime is static. If Abort throws and the thread is already dead, the loop
-                // builds a fresh state and thread and starts again. Every later call skips
-                // straight to Join.
+                // firstTime is static. Once the aborted thread has ended, or if Abort throws and
+                // the thread is already dead, the loop builds a fresh state and thread and starts
+                // again. Every later call skips straight to Join.
                 if (firstTime == 0)
                 {
                     try
                     {
                         t.Abort();
+                        t.Join();
                         firstTime = 1;
+                        continue;
                     }
                     catch (Exception ex)
                     {
@@ -204,7 +206,7 @@ namespace LaunchFileDrReadMe
         public Program()
         {
             // Impersonation level lets the pipe server act with this client's identity.
-            pipeClientRW = new NamedPipeClientStream("\\\\.\\pipe", "FDNamedPipeWR", PipeDirection.InOut, PipeOptions.WriteThrough, System.Security.Principal.TokenImpersonationLevel.Impersonation);
+            pipeClientRW = new NamedPipeClientStream(".", "FDNamedPipeWR", PipeDirection.InOut, PipeOptions.WriteThrough, System.Security.Principal.TokenImpersonationLevel.Impersonation);
         }
         private int GetUncPathFromLocalPath(string localPath, StringBuilder uncPath)
         {

@@ -3,7 +3,11 @@ using System.Collections;
 using System.Configuration.Install;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Pipes;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using LaunchFileDrReadMe;
 using Xunit;
 
@@ -45,6 +49,45 @@ namespace Tests.LaunchFileDrReadMe
                 Directory.SetCurrentDirectory(cwd);
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void HelperClientConnectsToThePipeServerOnThisComputer()
+        {
+            object client = Activator.CreateInstance(typeof(Installer1).Assembly.GetType("LaunchFileDrReadMe.Program"), true);
+            using (NamedPipeServerStream server = new NamedPipeServerStream("FDNamedPipeWR", PipeDirection.InOut))
+            {
+                IAsyncResult waiting = server.BeginWaitForConnection(null, null);
+                client.GetType().GetMethod("ConnectToServer").Invoke(client, null);
+                server.EndWaitForConnection(waiting);
+                Assert.True(server.IsConnected);
+                client.GetType().GetMethod("DissConnect").Invoke(client, null);
+            }
+        }
+
+        [Fact]
+        public void FirstFileDialogRequestShowsThePicker()
+        {
+            object client = Activator.CreateInstance(typeof(Installer1).Assembly.GetType("LaunchFileDrReadMe.Program"), true);
+            MethodInfo show = client.GetType().GetMethod("STAShowDialog", BindingFlags.NonPublic | BindingFlags.Instance);
+            DialogResult result = DialogResult.OK;
+            // Mono posts the UI calls of every later form through one control, made on the first
+            // thread that makes a control: this one, not the dialog's, which ends.
+            new Control().CreateControl();
+            Thread request = new Thread(() => result = (DialogResult)show.Invoke(client, new object[] { new OpenFileDialog(), IntPtr.Zero })) { IsBackground = true };
+            request.Start();
+
+            // The user cancels the picker once it shows.
+            Form picker = null;
+            for (int i = 0; i < 100 && picker == null && request.IsAlive; i++)
+            {
+                Thread.Sleep(100);
+                picker = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible);
+            }
+            if (picker != null)
+                picker.Invoke((MethodInvoker)picker.Close);
+            Assert.True(request.Join(10000));
+            Assert.Equal(DialogResult.Cancel, result);
         }
     }
 }
