@@ -50,7 +50,7 @@ namespace Utilities
 
                     // Up to 10 server instances may share this pipe name, so a second
                     // EvaluatedProc in another process can open it instead of failing.
-                    pipeServerRW = new NamedPipeServerStream("\\\\.\\pipe\\FDNamedPipeWR",
+                    pipeServerRW = new NamedPipeServerStream("FDNamedPipeWR",
                         PipeDirection.InOut,
                         10,
                         PipeTransmissionMode.Byte,
