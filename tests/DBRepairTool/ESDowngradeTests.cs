@@ -62,6 +62,14 @@ namespace Tests.DBRepairTool
             FDTScreenTests.Get<TextBox>(form, "PasswordText").Text = "secret";
             FDTScreenTests.Click(form, "DiagnoseButton");
             FDTScreenTests.WaitFor(controller, Screen.ESDowngradeScreen, 30);
+            EnterEmailAndCode(form, code);
+        }
+
+        /// <summary>
+        /// The owner's e-mail and the one-time code, entered on the downgrade screen and sent.
+        /// </summary>
+        private static void EnterEmailAndCode(FDTScreen form, string code)
+        {
             FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingEmailText").Text = "owner@example.com";
             FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingOTPText").Text = code;
             FDTScreenTests.Click(form, "DiagnoseButton");
@@ -97,9 +105,7 @@ namespace Tests.DBRepairTool
             {
                 Controller controller = FDTScreenTests.Get<Controller>(form, "m_controller");
                 controller.NotifyUserAction(UserAction.DoESDowngradeOperation);
-                FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingEmailText").Text = "owner@example.com";
-                FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingOTPText").Text = "111111";
-                FDTScreenTests.Click(form, "DiagnoseButton");
+                EnterEmailAndCode(form, "111111");
                 FDTScreenTests.WaitFor(controller, Screen.ESDowngradeScreen, 30);
                 Assert.Equal(ServiceProvider.ESDOWNGRADE_OTP_INVALID, controller.ESDowngradeEmailOTPServiceValidationErrorCode);
                 Assert.Equal("Invalid OTP", FDTScreenTests.Get<Label>(form, "ESDowngradeOTPError").Text);
@@ -116,9 +122,7 @@ namespace Tests.DBRepairTool
             {
                 Controller controller = FDTScreenTests.Get<Controller>(form, "m_controller");
                 controller.NotifyUserAction(UserAction.DoESDowngradeOperation);
-                FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingEmailText").Text = "owner@example.com";
-                FDTScreenTests.Get<TextBox>(form, "ESDowngradeStartingOTPText").Text = Code;
-                FDTScreenTests.Click(form, "DiagnoseButton");
+                EnterEmailAndCode(form, Code);
                 FDTScreenTests.WaitFor(controller, Screen.ESDowngradeFailureScreen, 30);
                 Assert.Equal(ServiceProvider.ESDOWNGRADEE_HTTP_BAD_REQUEST, controller.ESDowngradeEmailOTPServiceValidationErrorCode);
             }
